@@ -1,0 +1,6 @@
+#nullable disable
+public class AlredyGet
+{
+  public SkillInfo skillInfo;
+  public int LevelNum;
+}

@@ -1,0 +1,63 @@
+using BehaviorDesigner.Runtime.Tasks;
+using BehaviorDesigner.Runtime;
+
+[TaskDescription("获取目标前方是否有兵线")]
+[TaskCategory("AStartMovement/条件")]
+public class DetermineTheFront : Conditional
+{
+    public SharedTransform professionalsharedTransform;
+    SharedTransformList sharedTransformList;
+    Professional professional;
+    Camp camp;
+    public override void OnStart()
+    {
+        professional=(Professional) professionalsharedTransform.Value.GetComponent<BehaviorTree>().GetVariable("TheProfessional").GetValue();
+        camp=(Camp)professionalsharedTransform.Value.GetComponent<BehaviorTree>().GetVariable("TheCamp").GetValue();
+    }
+    public override TaskStatus OnUpdate()
+    {
+       switch(professional)
+        {
+            case Professional.OnTheRoad:
+                if(camp==Camp.Blue)
+                {
+                    sharedTransformList = GlobalVariables.Instance.GetVariable("B_On_LineOut") as SharedTransformList;
+                }
+                else
+                {
+                    sharedTransformList = GlobalVariables.Instance.GetVariable("R_On_LineOut") as SharedTransformList;
+                }
+                break;
+            case Professional.UnderTheRoad:
+                if (camp == Camp.Blue)
+                {
+                    sharedTransformList = GlobalVariables.Instance.GetVariable("B_Down_LineOut") as SharedTransformList;
+                }
+                else
+                {
+                    sharedTransformList = GlobalVariables.Instance.GetVariable("R_Down_LineOut") as SharedTransformList;
+                }
+                break;
+            case Professional.TheMiddle:
+                if (camp == Camp.Blue)
+                {
+                    sharedTransformList = GlobalVariables.Instance.GetVariable("B_Mid_LineOut") as SharedTransformList;
+                }
+                else
+                {
+                    sharedTransformList = GlobalVariables.Instance.GetVariable("R_Mid_LineOut") as SharedTransformList;
+                }
+                break;
+            case Professional.AWild:
+                break;
+            case Professional.Auxiliary:
+                break;
+        }
+        if(sharedTransformList.Value.Count>0)
+        {
+            professionalsharedTransform.Value = sharedTransformList.Value[0];
+            return TaskStatus.Success;
+        }
+        return TaskStatus.Failure;
+    }
+}

@@ -1,0 +1,23 @@
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+[TaskDescription("获取敌方血量最低的英雄")]
+[TaskCategory("AStartMovement/条件")]
+
+public class GetMinBloodenemy : Conditional
+{
+    public SharedCamp sharedCamp;
+    public SharedTransform sharedTransform;
+    private SharedTransform sharedTransformOne;
+    public override TaskStatus OnUpdate()
+    {
+       
+        sharedTransformOne = BaseMonoInstance<AllBuildDataMag>.Instance.GetOtherTeamMiBlood(sharedCamp.Value);
+        SharedBool sharedBool = sharedTransformOne.Value.GetComponent<BehaviorTree>().GetVariable("OutOfTheTowerAtTheFront") as SharedBool;
+        if (sharedBool.Value)
+        {
+            sharedTransform = sharedTransformOne;
+            return TaskStatus.Success;
+        }
+        return TaskStatus.Failure;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+public class ItemBase :MonoBehaviour
+{
+   public virtual void SetIndex(int Index)
+   { }
+
+   protected virtual void Start()
+   { }
+}

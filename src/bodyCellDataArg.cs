@@ -1,0 +1,3 @@
+public class bodyCellDataArg {
+    public heroArg hero;
+}

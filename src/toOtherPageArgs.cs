@@ -1,0 +1,5 @@
+public class toOtherPageArgs
+{
+    public string currEvent;
+    public object sendData;
+}
