@@ -139,7 +139,7 @@ public class UILoading : BaseUIForm
                     arrg[0].kind = MaterialKind.Mat.ToString();
                     arrg[0].id = mat[item].id;
                     arrg[0].count = -mat[item].initNum;
-                    Saver.reduce(arrg);
+                    Saver.reduce(arrg, true);
                 }
             }
 

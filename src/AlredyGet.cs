@@ -1,6 +1,0 @@
-#nullable disable
-public class AlredyGet
-{
-  public SkillInfo skillInfo;
-  public int LevelNum;
-}

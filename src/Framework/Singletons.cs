@@ -1,0 +1,58 @@
+using UnityEngine;
+
+/// <summary>
+/// 普通单例
+/// </summary>
+public class Singleton<T> where T : new()
+{
+    private static T _instance;
+
+    public static T Instance
+    {
+        get
+        {
+            if (_instance == null) _instance = new T();
+            return _instance;
+        }
+    }
+}
+
+/// <summary>
+/// 数据单例: 首次访问时创建并初始化
+/// </summary>
+public abstract class BaseInstance<T> where T : BaseInstance<T>, new()
+{
+    private static T _instance;
+
+    public static T Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = new T();
+                _instance.InitInstance();
+            }
+            return _instance;
+        }
+    }
+
+    protected virtual void InitInstance() { }
+
+    public abstract void CleanUpData();
+}
+
+/// <summary>
+/// 场景中的MonoBehaviour单例: Awake时登记自身
+/// </summary>
+public class BaseMonoInstance<T> : MonoBehaviour where T : BaseMonoInstance<T>
+{
+    public static T instance;
+
+    public static T Instance { get { return instance; } }
+
+    protected virtual void Awake()
+    {
+        instance = (T)this;
+    }
+}

@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ChaoShen.Tests
+{
+    /// <summary>Starts the game as the player does, on a new save, and drives it with the player's commands.</summary>
+    public static class Play
+    {
+        private static readonly Type[] singletons = { typeof(Singleton<>), typeof(BaseInstance<>), typeof(BaseMonoInstance<>), typeof(Utils.SingleInstance<>) };
+
+        /// <summary>A new save folder, then a start.</summary>
+        public static void NewSave()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "chaoshen-test-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("CHAOSHEN_SAVE", dir);
+            Restart();
+        }
+
+        /// <summary>Quits and starts again on the same save, as a new process would.</summary>
+        public static void Restart()
+        {
+            ForgetStatics();
+            Player.realTime = false;
+            Application.logToConsole = false;
+            Player.Boot();
+            Player.Run(20);
+        }
+
+        /// <summary>A player command, then a frame.</summary>
+        public static string Do(string command)
+        {
+            string output = Player.Command(command);
+            Player.Run(1);
+            return output;
+        }
+
+        public static GameObject Find(string path) { return Engine.FindPath(path); }
+
+        public static T Get<T>(string path) where T : Component { return Find(path).GetComponent<T>(); }
+
+        public static bool Shown(string path) { GameObject go = Find(path); return go != null && go.activeInHierarchy; }
+
+        /// <summary>The game's static state goes with the process: clear it, with the singletons of every type.</summary>
+        private static void ForgetStatics()
+        {
+            Assembly game = typeof(GameEnter).Assembly;
+            foreach (Type t in game.GetTypes().Where(t => t.Namespace == null || !t.Namespace.StartsWith("UnityEngine")))
+            {
+                if (t.ContainsGenericParameters) continue;
+                Forget(t);
+                foreach (Type g in singletons)
+                {
+                    try { Forget(g.MakeGenericType(t)); } catch (ArgumentException) { }
+                }
+            }
+            Forget(typeof(Utils.SingleInstance<Utils.EventController<GameEventEnum>>));
+        }
+
+        private static void Forget(Type t)
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (f.IsLiteral) continue;
+                object v = f.GetValue(null);
+                if (f.IsInitOnly) (v as System.Collections.IDictionary)?.Clear();
+                else if (!f.FieldType.IsValueType || f.FieldType == typeof(bool)) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            }
+        }
+    }
+}
