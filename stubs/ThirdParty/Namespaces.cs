@@ -1,5 +1,4 @@
 // Stand-ins for namespaces that the game imports and whose members it does not use:
-// UniTask (Cysharp.Threading.Tasks), the network layer's generated messages (ServerPbNameSpace), Spine.Unity.
+// UniTask (Cysharp.Threading.Tasks), the network layer's generated messages (ServerPbNameSpace).
 namespace Cysharp.Threading.Tasks { }
 namespace ServerPbNameSpace { }
-namespace Spine.Unity { }
