@@ -12,6 +12,7 @@ public class GameTimer : MonoBehaviour
 {
     private static GameTimer instance;
     private readonly Dictionary<string, TimerItem> timers = new Dictionary<string, TimerItem>();
+    private readonly HashSet<string> unscaledTimers = new HashSet<string>();
 
     public static GameTimer Instance
     {
@@ -26,10 +27,11 @@ public class GameTimer : MonoBehaviour
         }
     }
 
-    /// <summary>登记计时器(同名则替换)</summary>
-    public void Register(string name, float interval, int repeatCount, TimeCallBack callback, object param = null)
+    /// <summary>登记计时器(同名则替换);unscaled 为真时不受时间缩放影响</summary>
+    public void Register(string name, float interval, int repeatCount, TimeCallBack callback, bool unscaled = false, object param = null)
     {
         timers[name] = new TimerItem(name, interval, repeatCount, param, callback);
+        if (unscaled) unscaledTimers.Add(name); else unscaledTimers.Remove(name);
     }
 
     /// <summary>注销计时器</summary>
@@ -43,7 +45,7 @@ public class GameTimer : MonoBehaviour
         foreach (TimerItem item in timers.Values.ToList())
         {
             if (!timers.TryGetValue(item.Name, out TimerItem current) || current != item) continue;
-            item.TimeElapse += Time.deltaTime * 1000;
+            item.TimeElapse += (unscaledTimers.Contains(item.Name) ? Time.unscaledDeltaTime : Time.deltaTime) * 1000;
             item.Handler();
             if (item.RepeatCount > 0 && item.CurrCount >= item.RepeatCount && timers.TryGetValue(item.Name, out current) && current == item)
                 timers.Remove(item.Name);
