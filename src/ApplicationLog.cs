@@ -38,7 +38,7 @@ public class ApplicationLog : MonoBehaviour
         get
         {
             string _strPath = "";
-            if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+            if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.LinuxPlayer)
             {
                 _strPath = Application.persistentDataPath + "/Log";
             }

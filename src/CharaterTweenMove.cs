@@ -25,7 +25,7 @@ public class CharaterTweenMove : MonoBehaviour
 
     void FixedUpdate()
     {
-        if (FrameNum < 0)
+        if (FrameNum <= 0)
         {
             return;
         }

@@ -123,11 +123,17 @@ public class TimeMgr: MonoBehaviour
         }
     }
 
+    //网络时间地址: 设置 CHAOSHEN_TIME_URL(正式服为 http://www.hko.gov.hk/cgi-bin/gts/time5a.pr),默认本机
+    public static string TimeUrl
+    {
+        get { return Environment.GetEnvironmentVariable("CHAOSHEN_TIME_URL") ?? "http://127.0.0.1:8095/cgi-bin/gts/time5a.pr"; }
+    }
+
     IEnumerator OnlineTime()
     {
         bool IsHaveError = false;
 
-        using (UnityWebRequest request = UnityWebRequest.Get("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr"))
+        using (UnityWebRequest request = UnityWebRequest.Get(TimeUrl))
         {
             request.SendWebRequest();
             while (!request.isDone)

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop: the scene's root objects, MonoBehaviour messages
-// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy in Unity's order), coroutines,
+// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy in Unity's order), coroutines,
 // destruction at the end of the frame and a main-thread SynchronizationContext for async code.
 // As in Unity, an exception thrown by a script is logged and the frame goes on.
 using System;
@@ -211,6 +211,9 @@ namespace UnityEngine
             }
             foreach (GameObject go in AllObjects().ToList())
                 foreach (Component c in go.components.ToList())
+                    if (c is MonoBehaviour mb && mb.started && mb.isActiveAndEnabled && !mb.destroyed) Call(mb, "FixedUpdate");
+            foreach (GameObject go in AllObjects().ToList())
+                foreach (Component c in go.components.ToList())
                     if (c is MonoBehaviour mb && mb.started && mb.isActiveAndEnabled && !mb.destroyed) Call(mb, "Update");
             foreach (Coroutine co in coroutines.ToList())
             {
@@ -231,6 +234,17 @@ namespace UnityEngine
             context.Run();
             foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
             destroyQueue.Clear();
+        }
+
+        /// <summary>The application gains or loses the focus: OnApplicationFocus(focus) on every active script.</summary>
+        public static void Focus(bool focus)
+        {
+            foreach (GameObject go in AllObjects().ToList())
+                foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
+                {
+                    MethodInfo m = mb.GetType().GetMethod("OnApplicationFocus", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(bool) }, null);
+                    if (m != null && mb.isActiveAndEnabled) Guard(() => m.Invoke(mb, new object[] { focus }));
+                }
         }
 
         public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }

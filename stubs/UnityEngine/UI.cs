@@ -71,6 +71,7 @@ namespace UnityEngine.UI
         public bool raycastTarget = true;
         public virtual void SetMaterialDirty() { }
         public virtual void SetVerticesDirty() { }
+        protected virtual void OnFillVBO(List<UIVertex> vbo) { }
     }
     public class MaskableGraphic : Graphic { }
 

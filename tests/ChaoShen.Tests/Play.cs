@@ -68,7 +68,7 @@ namespace ChaoShen.Tests
             {
                 if (f.IsLiteral) continue;
                 object v = f.GetValue(null);
-                if (f.IsInitOnly) (v as System.Collections.IDictionary)?.Clear();
+                if (f.IsInitOnly || v is System.Collections.IDictionary) (v as System.Collections.IDictionary)?.Clear();
                 else if (!f.FieldType.IsValueType || f.FieldType == typeof(bool)) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
             }
         }
