@@ -292,8 +292,8 @@ public class TrainingPanel : BaseUIForm
                     break;
             }
 
-            CoinText.text = BaseConfigInit.BaseInstance<TrainingConfgMag>.Instance.GetDataByIndex(num).cost[0].count + "";
-            MaterialBgText.text = BaseConfigInit.BaseInstance<TrainingConfgMag>.Instance.GetDataByIndex(num).TheTrainingData[0].count + "";
+            CoinText.text = BaseConfigInit.BaseInstance<TrainingConfgMag>.Instance.GetDataByIndex(100 - hrro.attributeUpTimeDic[num + 1]).cost[0].count + "";
+            MaterialBgText.text = BaseConfigInit.BaseInstance<TrainingConfgMag>.Instance.GetDataByIndex(100 - hrro.attributeUpTimeDic[num + 1]).TheTrainingData[0].count + "";
         });
 
         CoinText.text = 0 + "";
@@ -379,6 +379,7 @@ public class TrainingPanel : BaseUIForm
         reduceArg[] args = new reduceArg[2];
         args[0] = BaseInstance<TrainingConfgMag>.Instance.GetDataByIndex((int)indx).cost[0];
         args[1] = BaseInstance<TrainingConfgMag>.Instance.GetDataByIndex((int)indx).TheTrainingData[0];
+        Saver.reduce(args, true);
 
         Saver.startTest(heroarg, DataMag.Instance.SetClickIndex + 1, BaseInstance<TrainingConfgMag>.Instance.GetDataByIndex((int)indx).time);
 

@@ -56,3 +56,13 @@ public class BaseMonoInstance<T> : MonoBehaviour where T : BaseMonoInstance<T>
         instance = (T)this;
     }
 }
+
+namespace BaseConfigInit
+{
+    /// <summary>
+    /// 配置单例的另一个名字: 与全局 BaseInstance 共用同一个实例
+    /// </summary>
+    public abstract class BaseInstance<T> : global::BaseInstance<T> where T : global::BaseInstance<T>, new()
+    {
+    }
+}

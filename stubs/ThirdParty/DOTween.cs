@@ -75,4 +75,41 @@ namespace DG.Tweening
     {
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
     }
+
+    /// <summary>A tween of one value: the setter takes the share of the way done (0..1).</summary>
+    public class Tweener : Tween
+    {
+        private readonly System.Action<float> setter;
+
+        internal Tweener(float duration, System.Action<float> setter) { this.duration = duration; this.setter = setter; }
+
+        internal override bool Step(float dt)
+        {
+            setter(duration > 0 ? (elapsed + dt) / duration : 1);
+            return base.Step(dt);
+        }
+    }
+
+    public static class ShortcutExtensions
+    {
+        public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration)
+        {
+            float from = t.localPosition.y;
+            return new Tweener(duration, p => t.localPosition = new Vector3(t.localPosition.x, Mathf.Lerp(from, endValue, p), t.localPosition.z));
+        }
+    }
+
+    public static class DOTweenModuleUI
+    {
+        public static Tweener DOAnchorPos(this RectTransform t, Vector2 endValue, float duration)
+        {
+            Vector3 from = t.anchoredPosition;
+            return new Tweener(duration, p => t.anchoredPosition = Vector3.Lerp(from, endValue, p));
+        }
+
+        public static Tweener DOAnchorPosY(this RectTransform t, float endValue, float duration)
+        {
+            return t.DOAnchorPos(new Vector2(t.anchoredPosition.x, endValue), duration);
+        }
+    }
 }
