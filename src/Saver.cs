@@ -385,7 +385,7 @@ public static class Saver {
         rise.riseHero = hero;
         rise.des = getHeroDesData(rise.riseHero);
         rise.currRise = scoreTable.FirstOrDefault(score => score.Value.des == rise.des.heroScore).Value;
-        rise.nextRise = scoreTable[rise.currRise.id + 1];
+        if (rise.hasNextLv) rise.nextRise = scoreTable[rise.currRise.id + 1];
 
         return rise;
     }
@@ -438,7 +438,7 @@ public static class Saver {
         rise.riseHero.heroScore = scorePoint;
 
         for (int i = 1; i <= 5; i++) {
-            rise.riseHero.growDic[i] = rise.des.attribute[i].score;
+            rise.riseHero.growDic[i] = rise.des.attribute[i].id;
         }
 
         for (int i = 1; i <= 5; i++) {

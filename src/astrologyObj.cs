@@ -89,6 +89,11 @@ public class astrologyObj : MonoBehaviour {
 		}else{
 			EventController<GameEventEnum>.instance.RemoveEvent<AstrologyToggle>(GameEventEnum.AstrologyToggle,toggleCallBack);
 		}
+		//搜寻到时结束
+		EventController<GameEventEnum>.instance.RemoveEvent<searchArg>(GameEventEnum.AstrologyEndTime,endTimeCallBack);
+		if(state == astrologyState.search){
+			EventController<GameEventEnum>.instance.AddEvent<searchArg>(GameEventEnum.AstrologyEndTime,endTimeCallBack);
+		}
 		//进行预先状态设定
 		obj1.SetActive(false);
 		obj2.SetActive(false);
@@ -222,6 +227,13 @@ public class astrologyObj : MonoBehaviour {
 					bar.reInitData(info.id);
 				}
 			}
+		}
+	}
+
+	//搜寻倒计时结束回调
+	private void endTimeCallBack(searchArg arg){
+		if(arg.index == info.id){
+			changeState(astrologyState.searchEnd);
 		}
 	}
 

@@ -50,6 +50,19 @@ namespace DG.Tweening
         }
     }
 
+    /// <summary>A tween of one value: apply(p, from) sets it at p (0..1) of the way, from its start to its end or back.</summary>
+    public class Tweener : Tween
+    {
+        internal System.Action<float, bool> apply;
+        internal bool isFrom;
+
+        internal override bool Step(float dt)
+        {
+            apply(duration > 0 ? Mathf.Clamp01((elapsed + dt) / duration) : 1, isFrom);
+            return base.Step(dt);
+        }
+    }
+
     public static class DOTween
     {
         private static readonly List<Tween> tweens = new List<Tween>();
@@ -74,5 +87,23 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
+        public static T From<T>(this T t) where T : Tweener { t.isFrom = true; t.apply(0, true); return t; }
+    }
+
+    public static class ShortcutExtensions46
+    {
+        public static Tweener DOColor(this UnityEngine.UI.Graphic target, Color endValue, float duration)
+        {
+            Color start = target.color;
+            return new Tweener
+            {
+                duration = duration,
+                apply = (p, from) =>
+                {
+                    Color a = from ? endValue : start, b = from ? start : endValue;
+                    target.color = new Color(Mathf.Lerp(a.r, b.r, p), Mathf.Lerp(a.g, b.g, p), Mathf.Lerp(a.b, b.b, p), Mathf.Lerp(a.a, b.a, p));
+                },
+            };
+        }
     }
 }
