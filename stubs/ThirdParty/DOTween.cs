@@ -50,6 +50,19 @@ namespace DG.Tweening
         }
     }
 
+    /// <summary>A tween of one value: apply(p, from) sets it at p (0..1) of the way, from its start to its end or back.</summary>
+    public class Tweener : Tween
+    {
+        internal System.Action<float, bool> apply;
+        internal bool isFrom;
+
+        internal override bool Step(float dt)
+        {
+            apply(duration > 0 ? Mathf.Clamp01((elapsed + dt) / duration) : 1, isFrom);
+            return base.Step(dt);
+        }
+    }
+
     public static class DOTween
     {
         private static readonly List<Tween> tweens = new List<Tween>();
@@ -74,19 +87,23 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
+        public static T From<T>(this T t) where T : Tweener { t.isFrom = true; t.apply(0, true); return t; }
     }
 
-    /// <summary>A tween of one value: the setter takes the share of the way done (0..1).</summary>
-    public class Tweener : Tween
+    public static class ShortcutExtensions46
     {
-        private readonly System.Action<float> setter;
-
-        internal Tweener(float duration, System.Action<float> setter) { this.duration = duration; this.setter = setter; }
-
-        internal override bool Step(float dt)
+        public static Tweener DOColor(this UnityEngine.UI.Graphic target, Color endValue, float duration)
         {
-            setter(duration > 0 ? (elapsed + dt) / duration : 1);
-            return base.Step(dt);
+            Color start = target.color;
+            return new Tweener
+            {
+                duration = duration,
+                apply = (p, from) =>
+                {
+                    Color a = from ? endValue : start, b = from ? start : endValue;
+                    target.color = new Color(Mathf.Lerp(a.r, b.r, p), Mathf.Lerp(a.g, b.g, p), Mathf.Lerp(a.b, b.b, p), Mathf.Lerp(a.a, b.a, p));
+                },
+            };
         }
     }
 
@@ -94,8 +111,12 @@ namespace DG.Tweening
     {
         public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration)
         {
-            float from = t.localPosition.y;
-            return new Tweener(duration, p => t.localPosition = new Vector3(t.localPosition.x, Mathf.Lerp(from, endValue, p), t.localPosition.z));
+            float start = t.localPosition.y;
+            return new Tweener
+            {
+                duration = duration,
+                apply = (p, from) => t.localPosition = new Vector3(t.localPosition.x, from ? Mathf.Lerp(endValue, start, p) : Mathf.Lerp(start, endValue, p), t.localPosition.z),
+            };
         }
     }
 
@@ -103,8 +124,12 @@ namespace DG.Tweening
     {
         public static Tweener DOAnchorPos(this RectTransform t, Vector2 endValue, float duration)
         {
-            Vector3 from = t.anchoredPosition;
-            return new Tweener(duration, p => t.anchoredPosition = Vector3.Lerp(from, endValue, p));
+            Vector3 start = t.anchoredPosition;
+            return new Tweener
+            {
+                duration = duration,
+                apply = (p, from) => t.anchoredPosition = from ? Vector3.Lerp(endValue, start, p) : Vector3.Lerp(start, endValue, p),
+            };
         }
 
         public static Tweener DOAnchorPosY(this RectTransform t, float endValue, float duration)
