@@ -11,8 +11,8 @@ public class DetermineTheFront : Conditional
     Camp camp;
     public override void OnStart()
     {
-        professional=(Professional) professionalsharedTransform.Value.GetComponent<BehaviorTree>().GetVariable("TheProfessional").GetValue();
-        camp=(Camp)professionalsharedTransform.Value.GetComponent<BehaviorTree>().GetVariable("TheCamp").GetValue();
+        professional=(Professional) professionalsharedTransform.Value.GetComponent<BehaviorTree>().GetVariable("ThisProfessional").GetValue();
+        camp=(Camp)professionalsharedTransform.Value.GetComponent<BehaviorTree>().GetVariable("ThisCamp").GetValue();
     }
     public override TaskStatus OnUpdate()
     {

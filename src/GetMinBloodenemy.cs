@@ -15,7 +15,7 @@ public class GetMinBloodenemy : Conditional
         SharedBool sharedBool = sharedTransformOne.Value.GetComponent<BehaviorTree>().GetVariable("OutOfTheTowerAtTheFront") as SharedBool;
         if (sharedBool.Value)
         {
-            sharedTransform = sharedTransformOne;
+            sharedTransform.Value = sharedTransformOne.Value;
             return TaskStatus.Success;
         }
         return TaskStatus.Failure;

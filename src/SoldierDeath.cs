@@ -15,8 +15,6 @@ public class SoldierDeath : Action
 
     public override void OnStart()
     {
-        //计数
-        BaseMonoInstance<SoldiersMag>.Instance.HaseCanAttackSoldier(sharedCamp.Value,sharedProfessional.Value);
         //放进对象池
         if (sharedCamp.Value==Camp.Blue)
         {
@@ -26,6 +24,8 @@ public class SoldierDeath : Action
         {
             transform.SetParent(BaseMonoInstance<SoldiersMag>.Instance.GetEnemyparentOfPool);
         }
+        //计数
+        BaseMonoInstance<SoldiersMag>.Instance.HaseCanAttackSoldier(sharedCamp.Value,sharedProfessional.Value);
         bool Isfristone = true;
         for (int i = 0; i < sharedTransformList.Value.Count; i++)
         {

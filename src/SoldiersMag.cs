@@ -181,7 +181,8 @@ public class SoldiersMag : BaseMonoInstance<SoldiersMag>
             ParentTran = RedParent;
             strOfParent = strOfParent+"R_" + (int)professional;
         }
-        sharedTransformList.Value.Clear();
+        sharedTransformList = new SharedTransformList();
+        sharedTransformList.Value = new List<Transform>();
         for (int i = 0; i < ParentTran.childCount; i++)
         {
             if(ParentTran.GetChild(i).name.Contains(strOfParent)&& (bool)ParentTran.GetChild(i).GetComponent<BehaviorTree>().GetVariable("OutOfTheTowerAtTheFront").GetValue())

@@ -14,7 +14,7 @@ public class TowerDeth : Action
         transform.GetComponent<CircleCollider2D>().enabled = false;
        
         Camp camp=(Camp)transform.GetComponent<BehaviorTree>().GetVariable("ThisCamp").GetValue();
-        GameFrameWork.Messenger.Broadcast("BuidHasByDestory", camp);
+        GameFrameWork.Messenger.Broadcast("TowerDestroyed", (camp)camp);
         BaseMonoInstance<AllBuildDataMag>.Instance.setMyTeamFrontTower();
     }
 
