@@ -541,7 +541,7 @@ public class ActionPlan : BaseInstance<ActionPlan>
     /// <returns></returns>
     bool IshaveEnemySoldiers(AllAttribute allAttribute)
     {
-        if (allAttribute.IsHaveEnemySoldiers == IsHaveEnemySoldiers.IsNot)
+        if (allAttribute.IsHaveEnemySoldiers == OutOfTheTowerAtTheFront.noValue)
             return false;
         return true;
     }
@@ -553,7 +553,7 @@ public class ActionPlan : BaseInstance<ActionPlan>
     /// <returns></returns>
     bool IshaveEnemyHero(AllAttribute allAttribute)
     {
-        if (allAttribute.IsHaveEnemyHero == IsHaveEnemyHero.IsNot)
+        if (allAttribute.IsHaveEnemyHero == OutOfTheTowerAtTheFront.noValue)
             return false;
         return true;
     }

@@ -12,6 +12,7 @@ public class Enemy_Mag : AllAttribute
         mTran = this.transform;
         seeker = this.GetComponent<Seeker>();
         Init();
+        GameFrameWork.Messenger.AddListener<AllAttribute>("TowerByAttack", TowerByAttack);
     }
     /// <summary>
     ///  行为指派

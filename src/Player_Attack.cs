@@ -23,6 +23,7 @@ public class Player_Attack : IStatusGame
         TimeNUm += Time.deltaTime;
         if (TimeNUm >= character.AttackInterval)
         {
+            TimeNUm = 0;
             if (character.allAttributes.Count > 0)
             {
                 character.CurrentTarget = character.allAttributes[0];

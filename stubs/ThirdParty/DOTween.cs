@@ -24,7 +24,7 @@ namespace DG.Tweening
             return false;
         }
 
-        public void Kill(bool complete = false) { killed = true; if (complete) onComplete?.Invoke(); }
+        internal void KillTween(bool complete) { killed = true; if (complete) onComplete?.Invoke(); }
     }
 
     public sealed class Sequence : Tween
@@ -74,5 +74,11 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
+    }
+
+    public static class TweenExtensions
+    {
+        /// <summary>As in DOTween, killing a null tween does nothing.</summary>
+        public static void Kill(this Tween t, bool complete = false) { t?.KillTween(complete); }
     }
 }
