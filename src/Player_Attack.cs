@@ -11,7 +11,6 @@ public class Player_Attack : IStatusGame
 
     public void OnExit(AllAttribute character)
     {
-        GameTimer.Instance.UnRegister(character.name);
     }
 
     public void OnUpdate(AllAttribute character)

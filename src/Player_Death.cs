@@ -24,7 +24,7 @@ public class Player_Death : IStatusGame
                 }
                 else
                 {
-                    character.allAttributeKillMe.SHengji(character, true);
+                    character.allAttributes[i].SHengji(character, true);
                 }
             }
         }

@@ -1,8 +1,6 @@
 // Stand-ins for namespaces that the game imports and whose members it does not use:
-// UniTask (Cysharp.Threading.Tasks), the network layer's generated messages (ServerPbNameSpace, ProtoDefine) and socket (USocket),
-// Behavior Designer (BehaviorDesigner.Runtime.Tasks, imported by the battle's managers).
+// UniTask (Cysharp.Threading.Tasks), the network layer's generated messages (ServerPbNameSpace, ProtoDefine) and socket (USocket).
 namespace Cysharp.Threading.Tasks { }
 namespace ServerPbNameSpace { }
 namespace ProtoDefine { }
 namespace USocket { }
-namespace BehaviorDesigner.Runtime.Tasks { }
