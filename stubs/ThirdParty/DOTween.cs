@@ -75,10 +75,4 @@ namespace DG.Tweening
     {
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
     }
-
-    public static class TweenExtensions
-    {
-        /// <summary>As in DOTween, killing a null tween does nothing.</summary>
-        public static void Kill(this Tween t, bool complete = false) { t?.KillTween(complete); }
-    }
 }

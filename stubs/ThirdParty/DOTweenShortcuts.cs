@@ -1,15 +1,15 @@
-// Stand-in for DOTween's shortcuts (DG.Tweening): a Tweener moves a transform's y, its scale or a sprite's alpha
-// to the end value over its duration, with the frames.
+// Stand-in for DOTween's Kill and its shortcuts on transforms and sprites (DG.Tweening): a tween moves a transform's y, its scale
+// or a sprite's alpha to the end value over its duration, with the frames.
 using System;
 using UnityEngine;
 
 namespace DG.Tweening
 {
-    public class Tweener : Tween
+    internal sealed class ValueTween : Tween
     {
         private readonly Action<float> apply;
 
-        internal Tweener(float duration, Action<float> apply) { this.duration = duration; this.apply = apply; }
+        internal ValueTween(float duration, Action<float> apply) { this.duration = duration; this.apply = apply; }
 
         internal override bool Step(float dt)
         {
@@ -18,27 +18,33 @@ namespace DG.Tweening
         }
     }
 
-    public static class ShortcutExtensions
+    public static class TweenExtensions
     {
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration)
+        /// <summary>As in DOTween, killing a null tween does nothing.</summary>
+        public static void Kill(this Tween t, bool complete = false) { t?.KillTween(complete); }
+    }
+
+    public static class TransformShortcuts
+    {
+        public static Tween DOMoveY(this Transform target, float endValue, float duration)
         {
             float from = target.position.y;
-            return new Tweener(duration, t => { Vector3 p = target.position; p.y = Mathf.Lerp(from, endValue, t); target.position = p; });
+            return new ValueTween(duration, t => { Vector3 p = target.position; p.y = Mathf.Lerp(from, endValue, t); target.position = p; });
         }
 
-        public static Tweener DOScale(this Transform target, float endValue, float duration)
+        public static Tween DOScale(this Transform target, float endValue, float duration)
         {
             Vector3 from = target.localScale;
-            return new Tweener(duration, t => target.localScale = Vector3.Lerp(from, Vector3.one * endValue, t));
+            return new ValueTween(duration, t => target.localScale = Vector3.Lerp(from, Vector3.one * endValue, t));
         }
     }
 
     public static class DOTweenModuleSprite
     {
-        public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
+        public static Tween DOFade(this SpriteRenderer target, float endValue, float duration)
         {
             float from = target.color.a;
-            return new Tweener(duration, t => { Color c = target.color; c.a = Mathf.Lerp(from, endValue, t); target.color = c; });
+            return new ValueTween(duration, t => { Color c = target.color; c.a = Mathf.Lerp(from, endValue, t); target.color = c; });
         }
     }
 }

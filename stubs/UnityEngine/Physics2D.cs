@@ -1,4 +1,4 @@
-// Stand-in for Unity's 2D renderer and physics (SpriteRenderer, Collider2D, Rigidbody2D, Collision2D): nothing is
+// Stand-in for Unity's 2D renderer and physics (SpriteRenderer, CircleCollider2D, Rigidbody2D, Collision2D): nothing is
 // drawn or pushed. After each frame's scripts, every two enabled colliders of which one has a Rigidbody2D touch
 // when their circles overlap: both get OnCollisionEnter2D, and OnCollisionExit2D when they part or one is disabled.
 using System.Collections.Generic;
@@ -29,17 +29,10 @@ namespace UnityEngine
         internal override float Reach { get { return radius; } }
     }
 
-    public class BoxCollider2D : Collider2D
-    {
-        public Vector2 size = Vector2.one;
-        internal override float Reach { get { return Mathf.Max(size.x, size.y) / 2; } }
-    }
-
     public class Collision2D
     {
-        public Collider2D collider { get; internal set; }
+        internal Collider2D collider;
         public Transform transform { get { return collider.transform; } }
-        public GameObject gameObject { get { return collider.gameObject; } }
     }
 
     public static class Physics2D
