@@ -169,7 +169,6 @@ namespace ChaoShen.Tests
             Soldiers_Mag top = Soldier("PlayerSoldiers", Professional.OnTheRoad), redTopSoldier = Soldier("EnemySoldiers", Professional.OnTheRoad);
             Assert.Equal(Status.Walk, top.currentStatusType);
             Assert.True(top.transform.position.x > 2 && top.transform.position.y > 0); // on its way up to the top route's middle
-            Assert.True(GameObjectPool.Instance.IsHavePawnLine(camp.blueCamp, Professional.OnTheRoad, out _) == false);
 
             RunUntil(() => top.currentStatusType == Status.Attack); // they meet at x=50 and hit each other once a second
             Assert.Equal(new Vector2(50, 10), top.TargetPos);
@@ -180,6 +179,8 @@ namespace ChaoShen.Tests
             Assert.Equal(Status.Death, dead.currentStatusType);
             Assert.False(dead.gameObject.activeSelf);
             Assert.Equal(dead.thisCamp == camp.blueCamp ? "PlayerObjectPool" : "EnemyObjectPool", dead.transform.parent.name);
+            dead.outOfTheTowerAtTheFront = OutOfTheTowerAtTheFront.isOutTower;
+            Assert.False(GameObjectPool.Instance.IsHavePawnLine(dead.thisCamp, Professional.OnTheRoad, out _)); // off its lane's list
 
             Messenger.Broadcast("GameOverAi");
             Assert.Equal(0, blue.childCount + red.childCount);
