@@ -118,7 +118,7 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
             components.Add(c);
-            if (activeInHierarchy) Engine.Awake(c);
+            if (activeInHierarchy) { awakened = true; Engine.Awake(c); }
             return c;
         }
 
