@@ -11,7 +11,6 @@ public class Player_Attack : IStatusGame
 
     public void OnExit(AllAttribute character)
     {
-        GameTimer.Instance.UnRegister(character.name);
     }
 
     public void OnUpdate(AllAttribute character)
@@ -23,6 +22,7 @@ public class Player_Attack : IStatusGame
         TimeNUm += Time.deltaTime;
         if (TimeNUm >= character.AttackInterval)
         {
+            TimeNUm = 0;
             if (character.allAttributes.Count > 0)
             {
                 character.CurrentTarget = character.allAttributes[0];

@@ -24,7 +24,7 @@ namespace DG.Tweening
             return false;
         }
 
-        public void Kill(bool complete = false) { killed = true; if (complete) onComplete?.Invoke(); }
+        internal void KillTween(bool complete) { killed = true; if (complete) onComplete?.Invoke(); }
     }
 
     public sealed class Sequence : Tween

@@ -1,0 +1,50 @@
+// Stand-in for DOTween's Kill and its shortcuts on transforms and sprites (DG.Tweening): a tween moves a transform's y, its scale
+// or a sprite's alpha to the end value over its duration, with the frames.
+using System;
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    internal sealed class ValueTween : Tween
+    {
+        private readonly Action<float> apply;
+
+        internal ValueTween(float duration, Action<float> apply) { this.duration = duration; this.apply = apply; }
+
+        internal override bool Step(float dt)
+        {
+            apply(Mathf.Clamp01((elapsed + dt) / duration));
+            return base.Step(dt);
+        }
+    }
+
+    public static class TweenExtensions
+    {
+        /// <summary>As in DOTween, killing a null tween does nothing.</summary>
+        public static void Kill(this Tween t, bool complete = false) { t?.KillTween(complete); }
+    }
+
+    public static class TransformShortcuts
+    {
+        public static Tween DOMoveY(this Transform target, float endValue, float duration)
+        {
+            float from = target.position.y;
+            return new ValueTween(duration, t => { Vector3 p = target.position; p.y = Mathf.Lerp(from, endValue, t); target.position = p; });
+        }
+
+        public static Tween DOScale(this Transform target, float endValue, float duration)
+        {
+            Vector3 from = target.localScale;
+            return new ValueTween(duration, t => target.localScale = Vector3.Lerp(from, Vector3.one * endValue, t));
+        }
+    }
+
+    public static class DOTweenModuleSprite
+    {
+        public static Tween DOFade(this SpriteRenderer target, float endValue, float duration)
+        {
+            float from = target.color.a;
+            return new ValueTween(duration, t => { Color c = target.color; c.a = Mathf.Lerp(from, endValue, t); target.color = c; });
+        }
+    }
+}
