@@ -272,6 +272,7 @@ public class GoOutToFight : BaseUIForm
             heroDesArgs.Add(readyFightPlayerItems[i].heroDesArgGet());
         }
         BaseInstance<DataMag>.Instance.SetLIstIdArray(heroDesArgs);
+        PlayerAttackNum.text = BaseInstance<DataMag>.Instance.AttackNum.ToString();
         panduanJIabn();
     }
 

@@ -25,3 +25,6 @@ public class SkillInfo
     public int weight;
     public string an;
 }
+
+// 表格工具
+namespace TableTool { }

@@ -1,0 +1,102 @@
+using System.Linq;
+using GameFrameWork;
+using UnityEngine.UI;
+using Xunit;
+
+namespace ChaoShen.Tests
+{
+    /// <summary>The cup: the bracket, the lineup, the match screen, the result and the reward.</summary>
+    public class CupTests
+    {
+        private const string Bracket = "Canvas/uilayer_1/PromotePanel_/";
+        private const string Lineup = "Canvas/uilayer_1/GoOutToFight/";
+        private const string Cell = Lineup + "Candidate/Viewport/Content/";
+
+        private static string Text(string path) { return Play.Get<Text>(path).text; }
+        private static string Tip() { return Text("Canvas/uilayer_1/TipsPanel/Text1"); }
+        private static UserFileData Save { get { return UserFileData.GetInstance(); } }
+
+        private static void OpenBracket()
+        {
+            Play.Do("click Canvas/uilayer_1/ChaoShenMain/DownPanel/Start");
+        }
+
+        [Fact]
+        public void BracketShowsTheCupWithTheClubAndFifteenTeams_CloseReturnsToTheMenu()
+        {
+            Play.NewSave();
+            OpenBracket();
+            Assert.Equal("新秀杯第一轮", Text(Bracket + "MainTask/Text1"));
+            Assert.Equal("开始比赛", Text(Bracket + "DownButton/Button2/Text"));
+            Assert.Equal("超神俱乐部", Text(Bracket + "Path/Content/Round0/Team0/Text1"));
+            string[] teams = Enumerable.Range(1, 7).Select(j => Text(Bracket + "Path/Content/Round0/Team" + j + "/Text1"))
+                .Concat(Enumerable.Range(0, 8).Select(j => Text(Bracket + "Path/Content/Round8/Team" + j + "/Text1"))).ToArray();
+            Assert.Equal(15, teams.Distinct().Count());
+            Assert.All(teams, t => Assert.EndsWith("战队", t));
+            Assert.Equal(Text(Bracket + "Path/Content/Round0/Team1/Text1"), DataMag.Instance.EnemyTeamname);
+
+            Play.Do("click " + Bracket + "DownButton/Button1");
+            Assert.False(Play.Shown("Canvas/uilayer_1/PromotePanel_"));
+            Assert.True(Play.Shown("Canvas/uilayer_1/ChaoShenMain"));
+        }
+
+        [Fact]
+        public void BracketOffersARetryAfterALoss_AndTheNextCupAfterAWonFinal()
+        {
+            Play.NewSave();
+            Save.SetIntForKey("GameLevelNum", 6);
+            Save.SetIntForKey("NextGroup_", 1);
+            OpenBracket();
+            Assert.Equal("再次挑战", Text(Bracket + "DownButton/Button2/Text"));
+            Play.Do("click " + Bracket + "DownButton/Button2");
+            Assert.Equal(4, Save.GetIntForKey("GameLevelNum"));
+            Assert.True(Save.GetBoolForKey("ISVictor_"));
+            Assert.Equal("开始游戏", Text(Bracket + "DownButton/Button2/Text"));
+            Assert.Equal("城市杯第一轮", Text(Bracket + "MainTask/Text1"));
+
+            Save.SetIntForKey("GameLevelNum", 8);
+            OpenBracket();
+            Assert.Equal("下个比赛", Text(Bracket + "DownButton/Button2/Text"));
+            Assert.Equal(Text(Bracket + "Path/Content/Round3/Team0/Text1"), Text(Bracket + "Path/Content/Round4/Team0/Text1"));
+            Play.Do("click " + Bracket + "DownButton/Button2");
+            Assert.Equal(2, Save.GetIntForKey("NextGroup_"));
+            Assert.Equal("开始游戏", Text(Bracket + "DownButton/Button2/Text"));
+            Play.Do("click " + Bracket + "DownButton/Button2");
+            Assert.True(Play.Shown("Canvas/uilayer_1/GoOutToFight"));
+        }
+
+        [Fact]
+        public void LineupTakesDraggedHeroes_RefusesRepeatsAndTakenPositions_FillsInOneKey()
+        {
+            Play.NewSave();
+            OpenBracket();
+            Play.Do("click " + Bracket + "DownButton/Button2");
+            Assert.Equal("600", Text(Lineup + "Enemy/AttackNum"));
+            Assert.Equal(DataMag.Instance.EnemyTeamname, Text(Lineup + "Enemy/EnemyTeamname"));
+            Play.Do("click " + Lineup + "Button/StartButton");
+            Assert.Equal("阵容未完成", Tip());
+
+            Play.Do("drag " + Cell + "00 " + Lineup + "Us/Hero1/Img4");
+            Assert.Equal("上", Text(Lineup + "Us/Hero1/corner/Text"));
+            Assert.Equal(Text(Cell + "00/Text1"), Text(Lineup + "Us/AttackNum"));
+            Play.Do("drag " + Cell + "00 " + Lineup + "Us/Hero2/Img4");
+            Assert.Equal("与已上阵选手重复", Tip());
+            Play.Do("drag " + Cell + "01 " + Lineup + "Us/Hero2/Img4");
+            Assert.Equal(1, Play.Find(Lineup + "Camp/ScrollRect/Content").transform.childCount);
+            Assert.Equal("阿泽与白夜同场时属性提升", Text(Lineup + "Camp/ScrollRect/Content/HeroFetter2(Clone)/Text"));
+            Play.Do("drag " + Cell + "05 " + Lineup + "Us/Hero2/Img4");
+            Assert.Equal("与已上阵选手位置重复", Tip());
+            Assert.Equal("中", Text(Lineup + "Us/Hero2/corner/Text"));
+
+            Play.Do("click " + Lineup + "Button/ChangeButton");
+            Assert.Equal(new[] { "上", "中", "野", "下", "辅" }, Enumerable.Range(1, 5).Select(i => Text(Lineup + "Us/Hero" + i + "/corner/Text")));
+            int total = Enumerable.Range(0, 5).Sum(i => int.Parse(Text(Cell + "0" + i + "/Text1")));
+            Assert.Equal(total.ToString(), Text(Lineup + "Us/AttackNum"));
+            Assert.Equal(2, Play.Find(Lineup + "Camp/ScrollRect/Content").transform.childCount);
+
+            Play.Do("click " + Lineup + "Button/BackButton");
+            Assert.False(Play.Shown("Canvas/uilayer_1/GoOutToFight"));
+            Assert.True(Play.Shown("Canvas/uilayer_1/PromotePanel_"));
+        }
+    }
+}
