@@ -36,7 +36,7 @@ public class PlayerItemMag : MonoBehaviour
     public void SetHeroIcon(HeroInformation heroInformation)
     {
         string ImgName = "";
-        if (heroInformation.campThis == Camp.Blue)
+        if (heroInformation.campThis == camp.blueCamp)
         {
             ImgName += "lan-";
         }
@@ -65,11 +65,11 @@ public class PlayerItemMag : MonoBehaviour
                 break;
         }
 
-        if(heroInformation.campThis==Camp.Blue && heroInformation.IsSpaila)
+        if(heroInformation.campThis==camp.blueCamp && heroInformation.IsSpaila)
         {
             ImgName = "lan-4";
         }
-        if(heroInformation.campThis!=Camp.Blue && heroInformation.IsSpaila)
+        if(heroInformation.campThis!=camp.blueCamp && heroInformation.IsSpaila)
         {
             ImgName = "hong-4";
         }

@@ -43,13 +43,13 @@ public abstract class BaseInstance<T> where T : BaseInstance<T>, new()
 }
 
 /// <summary>
-/// 场景中的MonoBehaviour单例: Awake时登记自身
+/// 场景中的MonoBehaviour单例: Awake时登记自身,场景中没有时查找或创建
 /// </summary>
 public class BaseMonoInstance<T> : MonoBehaviour where T : BaseMonoInstance<T>
 {
     public static T instance;
 
-    public static T Instance { get { return instance; } }
+    public static T Instance { get { return instance ?? (instance = FindObjectOfType<T>() ?? new GameObject(typeof(T).Name).AddComponent<T>()); } }
 
     protected virtual void Awake()
     {

@@ -1,5 +1,6 @@
 using System.Linq;
 using GameFrameWork;
+using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -11,6 +12,7 @@ namespace ChaoShen.Tests
         private const string Bracket = "Canvas/uilayer_1/PromotePanel_/";
         private const string Lineup = "Canvas/uilayer_1/GoOutToFight/";
         private const string Cell = Lineup + "Candidate/Viewport/Content/";
+        private const string Fight = "Canvas/uilayer_1/Fight/";
 
         private static string Text(string path) { return Play.Get<Text>(path).text; }
         private static string Tip() { return Text("Canvas/uilayer_1/TipsPanel/Text1"); }
@@ -20,6 +22,17 @@ namespace ChaoShen.Tests
         {
             Play.Do("click Canvas/uilayer_1/ChaoShenMain/DownPanel/Start");
         }
+
+        /// <summary>From the menu: the bracket, a one-key lineup, the match.</summary>
+        private static void StartMatch()
+        {
+            OpenBracket();
+            Play.Do("click " + Bracket + "DownButton/Button2");
+            Play.Do("click " + Lineup + "Button/ChangeButton");
+            Play.Do("click " + Lineup + "Button/StartButton");
+        }
+
+        private static int Coins() { return int.Parse(Text("Canvas/uilayer_1/GlobalTopPanel/Money/Text")); }
 
         [Fact]
         public void BracketShowsTheCupWithTheClubAndFifteenTeams_CloseReturnsToTheMenu()
@@ -97,6 +110,103 @@ namespace ChaoShen.Tests
             Play.Do("click " + Lineup + "Button/BackButton");
             Assert.False(Play.Shown("Canvas/uilayer_1/GoOutToFight"));
             Assert.True(Play.Shown("Canvas/uilayer_1/PromotePanel_"));
+        }
+    
+        [Fact]
+        public void MatchScreenOpensItsHud_TacticPickAndTabsAndSpeed()
+        {
+            Play.NewSave();
+            StartMatch();
+            Assert.True(Play.Shown("Canvas/uilayer_1/Fight"));
+            Assert.False(Play.Shown("Canvas/uilayer_1/GoOutToFight"));
+            Assert.False(Play.Shown("Canvas/uilayer_1/ChaoShenMain"));
+            Assert.Equal(new[] { "15", "15", "1.5k", "00:00" }, new[] { "Yours/Tower", "Theirs/Tower", "Theirs/Coin", "Times" }.Select(p => Text(Fight + "TopPanel/" + p + "/Text")));
+            Assert.Equal("兄弟们,开冲!", Text(Fight + "MiddlePanel/Live/Talking/Text"));
+            Assert.Equal("LCBM", Play.Find("SoundManager").GetComponent<AudioSource>().clip.name);
+            Assert.Equal("经济达到2000开启下次战术调整", Text(Fight + "rougelikeBg/NextTittle"));
+            string skill = Play.Get<Image>(Fight + "rougelikeBg/ItemOne/Icon").sprite.name;
+            Assert.Equal("LV 1", Text(Fight + "rougelikeBg/ItemOne/Level"));
+
+            Play.Do("click " + Fight + "rougelikeBg/ItemOne");
+            Assert.False(Play.Shown(Fight + "rougelikeBg"));
+            Assert.Equal("当前胜率53%", Text(Fight + "Button/Tittle"));
+            Play.Do("click " + Fight + "Button/Button3");
+            Assert.False(Play.Shown(Fight + "MiddlePanel/Live"));
+            Assert.True(Play.Shown(Fight + "MiddlePanel/Tactics/Content/Skill1"));
+            Assert.False(Play.Shown(Fight + "MiddlePanel/Tactics/Content/Skill2"));
+            Assert.Equal(skill, Play.Get<Image>(Fight + "MiddlePanel/Tactics/Content/Skill1/Icon").sprite.name);
+            Assert.Equal("1", Text(Fight + "MiddlePanel/Tactics/Content/Skill1/Text"));
+            Play.Do("click " + Fight + "Button/Button2");
+            Assert.True(Play.Shown(Fight + "MiddlePanel/Information"));
+            Assert.Equal("选中标签", Play.Get<Image>(Fight + "Button/Button2").sprite.name);
+
+            Play.Do("click " + Fight + "Button/Button4");
+            Assert.Equal("恢复", Text(Fight + "Button/Button4/Text"));
+            Play.Do("click " + Fight + "Button/Button4");
+            Assert.Equal("加速", Text(Fight + "Button/Button4/Text"));
+            Play.Do("click " + Fight + "Button/Button1");
+            Play.Do("wait 3.1s");
+            Assert.StartsWith("队友", Text(Fight + "MiddlePanel/Live/Talking/Text"));
+        }
+
+        [Fact]
+        public void SkipWinsTheFirstLevelsWithTheirReward_TwoMatchesInARow()
+        {
+            Play.NewSave();
+            StartMatch();
+            Play.Do("click " + Fight + "Button/Button5");
+            Assert.True(Play.Shown(Fight + "Win"));
+            Assert.Equal("winAn", Play.Get<Animator>(Fight + "Win/WinAnim").state);
+            Assert.Equal("100", Text(Fight + "Win/CoinNum"));
+            Assert.Equal(1100, Coins());
+            Assert.Equal(1, Save.GetIntForKey("GameLevelNum"));
+
+            Play.Do("click " + Fight + "Win");
+            Assert.False(Play.Shown("Canvas/uilayer_1/Fight"));
+            Assert.True(Play.Shown("Canvas/uilayer_1/ChaoShenMain"));
+            Assert.Equal("恭喜晋级", Tip());
+            Assert.Equal("新秀杯第二轮", Text(Bracket + "MainTask/Text1"));
+            Assert.Equal("超神俱乐部", Text(Bracket + "Path/Content/Round1/Team0/Text1"));
+
+            Play.Do("click " + Bracket + "DownButton/Button2");
+            Play.Do("click " + Lineup + "Button/ChangeButton");
+            Play.Do("click " + Lineup + "Button/StartButton");
+            Assert.True(Play.Shown(Fight + "rougelikeBg"));
+            Play.Do("click " + Fight + "Button/Button5");
+            Assert.Equal("150", Text(Fight + "Win/CoinNum"));
+            Assert.Equal(1250, Coins());
+            Assert.Equal(2, Save.GetIntForKey("GameLevelNum"));
+        }
+
+        [Fact]
+        public void FromLevelFiveThePowerDecides_ALossGivesNothingAndOffersTheCupAgain()
+        {
+            Play.NewSave();
+            Save.SetIntForKey("GameLevelNum", 5);
+            Save.SetIntForKey("NextGroup_", 1);
+            Save.SetBoolForKey("ISVictor_", true);
+            foreach (heroArg h in Saver.heroData) foreach (int k in h.attributeDic.Keys.ToList()) h.attributeDic[k] = 20;
+            StartMatch();
+            Assert.Equal("500", Text(Lineup + "Us/AttackNum"));
+            Play.Do("click " + Fight + "Button/Button5");
+            Assert.True(Play.Shown(Fight + "Lose"));
+            Assert.False(Play.Shown(Fight + "Win"));
+            Assert.Equal(1000, Coins());
+            Assert.Equal(5, Save.GetIntForKey("GameLevelNum"));
+
+            Play.Do("click " + Fight + "Lose");
+            Assert.Equal("挑战失败 再接再厉", Tip());
+            Assert.Equal("再次挑战", Text(Bracket + "DownButton/Button2/Text"));
+            Play.Do("click " + Bracket + "DownButton/Button2");
+            Assert.Equal(4, Save.GetIntForKey("GameLevelNum"));
+
+            foreach (heroArg h in Saver.heroData) foreach (int k in h.attributeDic.Keys.ToList()) h.attributeDic[k] = 40;
+            Save.SetIntForKey("GameLevelNum", 5);
+            Play.Do("click " + Bracket + "DownButton/Button1");
+            StartMatch();
+            Play.Do("click " + Fight + "Button/Button5");
+            Assert.True(Play.Shown(Fight + "Win"));
+            Assert.Equal(6, Save.GetIntForKey("GameLevelNum"));
         }
     }
 }
