@@ -49,7 +49,14 @@ public class BaseMonoInstance<T> : MonoBehaviour where T : BaseMonoInstance<T>
 {
     public static T instance;
 
-    public static T Instance { get { return instance ?? (instance = FindObjectOfType<T>() ?? new GameObject(typeof(T).Name).AddComponent<T>()); } }
+    public static T Instance
+    {
+        get
+        {
+            if (instance == null) instance = FindObjectOfType<T>() ?? new GameObject(typeof(T).Name).AddComponent<T>();
+            return instance;
+        }
+    }
 
     protected virtual void Awake()
     {
