@@ -1,5 +1,11 @@
-// Stand-in for Unity's Animator: its default state plays while its object is active; nothing is animated.
+// Stand-in for Unity's Animator: it keeps the state last played; no animation is drawn.
 namespace UnityEngine
 {
-    public class Animator : Behaviour { }
+    public class Animator : Behaviour
+    {
+        /// <summary>The state last played.</summary>
+        public string state;
+
+        public void Play(string stateName) { state = stateName; }
+    }
 }
