@@ -35,7 +35,7 @@ namespace ChaoShen.Tests
                     using (server ? new TimeServer(TimeMgr.TimeUrl) : null)
                     {
                         Engine.Focus(true);
-                        FramesUntil(() => clock.Getyear() != 0);
+                        FramesUntil(() => clock.Getyear() == DateTime.Now.Year);
                     }
                     long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                     Assert.InRange(clock.UtcTimeGet, now - 2, now + 1);
