@@ -31,6 +31,12 @@ public class PlayerItemMag : MonoBehaviour
         }
         ScoreText1.text = heroInformation.KillNum + "/" + heroInformation.DeathNum + "/"+ heroInformation.AuxiliaryNum;
         LevelText1.text = "Lv:"+heroInformation.LevelNum;
+        //行为树英雄的战绩变化
+        string souce = "ChangeSouce_" + (heroInformation.campThis == camp.blueCamp ? Camp.Blue : Camp.Red) + "_" + heroInformation.professional;
+        Messenger.RemoveListener<BehaviorTree>(souce, hs);
+        Messenger.RemoveListener<BehaviorTree>(souce, hu);
+        Messenger.AddListener<BehaviorTree>(souce, hs);
+        Messenger.AddListener<BehaviorTree>(souce, hu);
     }
 
     public void SetHeroIcon(HeroInformation heroInformation)

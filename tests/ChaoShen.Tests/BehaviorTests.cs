@@ -230,6 +230,25 @@ namespace ChaoShen.Tests
         }
 
         [Fact]
+        public void AHeroTreesNewScoreReachesItsKdaRow()
+        {
+            Play.NewSave();
+            GameObject row = new GameObject("Row");
+            new GameObject("ScoreText1").AddComponent<UnityEngine.UI.Text>().transform.SetParent(row.transform);
+            new GameObject("LevelText1").AddComponent<UnityEngine.UI.Text>().transform.SetParent(row.transform);
+            row.AddComponent<PlayerItemMag>().Init(new HeroInformation { campThis = camp.redCamp, professional = Professional.TheMiddle });
+            BehaviorTree hero = new GameObject("R_Mid").AddComponent<BehaviorTree>();
+            foreach (var v in new[] { ("KillNum", 3), ("DeathNum", 1), ("AssistsTheNum", 2), ("ThisLevel", 4) })
+                hero.SetVariable(v.Item1, new SharedInt { Value = v.Item2 });
+
+            Messenger.Broadcast<BehaviorTree>("ChangeSouce_Blue_TheMiddle", hero);
+            Assert.Equal("0/0/0", row.GetComponentsInChildren<UnityEngine.UI.Text>()[0].text);
+            Messenger.Broadcast<BehaviorTree>("ChangeSouce_Red_TheMiddle", hero);
+            Assert.Equal("3/1/2", row.GetComponentsInChildren<UnityEngine.UI.Text>()[0].text);
+            Assert.Equal("4", row.GetComponentsInChildren<UnityEngine.UI.Text>()[1].text);
+        }
+
+        [Fact]
         public void WaveTakesThreeSoldiersASideFromThePoolsAfterTheFirstPause_AndTheyGoBackWhenTheFieldCloses()
         {
             Map();
