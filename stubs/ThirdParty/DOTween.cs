@@ -67,7 +67,7 @@ namespace DG.Tweening
     {
         private static readonly List<Tween> tweens = new List<Tween>();
 
-        static DOTween() { Engine.Ticks += Update; }
+        static DOTween() { Engine.Ticks += Update; Engine.Resets += tweens.Clear; }
 
         internal static void Add(Tween t) { tweens.Add(t); }
 

@@ -17,13 +17,16 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
         private static readonly List<KeyValuePair<float, Action>> later = new List<KeyValuePair<float, Action>>();
-        private static readonly MainThreadContext context = new MainThreadContext();
+        private static MainThreadContext context = new MainThreadContext();
         private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
         /// <summary>Called by every frame, after the scripts' Update: tweens and other ticking stand-ins.</summary>
         public static event Action Ticks;
 
-        /// <summary>Empties the scene and the timers, and makes this thread the main thread.</summary>
+        /// <summary>Called when the scene is emptied: ticking stand-ins drop what they hold.</summary>
+        public static event Action Resets;
+
+        /// <summary>Empties the scene and the timers, and makes this thread the main thread (async work of the old scene is dropped).</summary>
         public static void Reset()
         {
             foreach (GameObject go in roots.ToList()) DestroyNow(go);
@@ -32,7 +35,9 @@ namespace UnityEngine
             destroyQueue.Clear();
             later.Clear();
             Time.Reset();
+            context = new MainThreadContext();
             SynchronizationContext.SetSynchronizationContext(context);
+            Resets?.Invoke();
         }
 
         internal static IEnumerable<GameObject> AllObjects()
