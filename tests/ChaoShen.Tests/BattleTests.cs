@@ -233,6 +233,9 @@ namespace ChaoShen.Tests
         public void TowerCallsItsSide_ItsFallIsTold_AndTheBaseFallEndsTheMatch()
         {
             NewMatch();
+            DataMag.Instance.SetheroDesArgs = Saver.heroData.Take(5).Select(Saver.getHeroDesData).ToList();
+            UIManager.GetInstance().ShowUIForms("Fight", "uilayer_1"); // the HUD starts the match on the map
+            Play.Do("click Canvas/uilayer_1/Fight/rougelikeBg/ItemOne");
             Player.Run(100);
             Touch(blueTop, redCrystal, 1.8f);
             Player.Run(22);
@@ -249,6 +252,7 @@ namespace ChaoShen.Tests
             Player.Run(20);
             Assert.Equal(Status.Death, redTower.currentStatusType);
             Assert.Equal("TowerDestroyed redCamp", heard.Last());
+            Assert.Equal("14", Play.Get<UnityEngine.UI.Text>("Canvas/uilayer_1/Fight/TopPanel/Theirs/Tower/Text").text);
             Assert.False(redTower.GetComponent<Collider2D>().enabled);
 
             redCrystal.BloodNum = 200;
@@ -260,6 +264,8 @@ namespace ChaoShen.Tests
             Assert.Equal(new[] { "TowerDestroyed redCamp", "GameOverresults True", "GameOverAi" }, heard.Skip(heard.Count - 3));
             Assert.True(Plan.IsGameOver);
             Assert.False(AllBuildMag.Instance.IsGameing);
+            Assert.True(Play.Shown("Canvas/uilayer_1/Fight/Win")); // as Skip ends it: the win and its reward
+            Assert.Equal(1100, Saver.getMat(materKind.coin).count);
         }
 
         [Fact]
