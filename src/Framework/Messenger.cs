@@ -43,8 +43,5 @@ namespace GameFrameWork
         public static void Broadcast<T>(string eventType, T arg1) { Get<Action<T>>(eventType)?.Invoke(arg1); }
         public static void Broadcast<T, U>(string eventType, T arg1, U arg2) { Get<Action<T, U>>(eventType)?.Invoke(arg1, arg2); }
         public static void Broadcast<T, U, V>(string eventType, T arg1, U arg2, V arg3) { Get<Action<T, U, V>>(eventType)?.Invoke(arg1, arg2, arg3); }
-
-        /// <summary>清空所有监听(重新开始游戏时)</summary>
-        public static void Cleanup() { eventTable.Clear(); }
     }
 }

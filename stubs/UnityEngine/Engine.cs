@@ -16,7 +16,6 @@ namespace UnityEngine
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
-        private static readonly List<KeyValuePair<float, Action>> later = new List<KeyValuePair<float, Action>>();
         private static MainThreadContext context = new MainThreadContext();
         private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
@@ -33,7 +32,6 @@ namespace UnityEngine
             roots.Clear();
             coroutines.Clear();
             destroyQueue.Clear();
-            later.Clear();
             Time.Reset();
             context = new MainThreadContext();
             SynchronizationContext.SetSynchronizationContext(context);
@@ -155,8 +153,6 @@ namespace UnityEngine
             else obj.destroyed = true;
         }
 
-        internal static void Later(float seconds, Action a) { later.Add(new KeyValuePair<float, Action>(Time.time + seconds, a)); }
-
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             Coroutine co = new Coroutine { owner = owner, root = routine };
@@ -230,11 +226,6 @@ namespace UnityEngine
             foreach (GameObject go in AllObjects().ToList())
                 foreach (Component c in go.components.ToList())
                     if (c is MonoBehaviour mb && mb.started && mb.isActiveAndEnabled && !mb.destroyed) Call(mb, "LateUpdate");
-            foreach (KeyValuePair<float, Action> l in later.Where(l => l.Key <= Time.time).ToList())
-            {
-                later.Remove(l);
-                Guard(l.Value);
-            }
             Guard(() => Ticks?.Invoke());
             context.Run();
             foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
@@ -252,8 +243,6 @@ namespace UnityEngine
                 }
         }
 
-        public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
-        public static void Seconds(float s) { float end = Time.time + s; while (Time.time < end - 1e-4f) Frame(); }
 
         private sealed class MainThreadContext : SynchronizationContext
         {

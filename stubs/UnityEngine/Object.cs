@@ -24,7 +24,6 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Object ob ? this == ob : (o == null && destroyed); }
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name; }
-        public int GetInstanceID() { return base.GetHashCode(); }
 
         public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return Instantiate(original, parent, false); }
@@ -55,12 +54,9 @@ namespace UnityEngine
             return t;
         }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0); }
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(Object obj)
         {
-            if (!obj) return;
-            if (t > 0) { Engine.Later(t, () => Destroy(obj)); return; }
-            Engine.destroyQueue.Add(obj);
+            if (obj) Engine.destroyQueue.Add(obj);
         }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { }
@@ -127,7 +123,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) { return transform.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
-        public bool CompareTag(string t) { return tag == t; }
 
         public static GameObject Find(string path)
         {
@@ -138,10 +133,6 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag)
         {
             return Engine.AllObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.AllObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
         }
     }
 
@@ -164,7 +155,6 @@ namespace UnityEngine
             }
             return default(T);
         }
-        public bool CompareTag(string t) { return gameObject.tag == t; }
     }
 
     public class Transform : Component, IEnumerable
@@ -177,7 +167,6 @@ namespace UnityEngine
 
         public Transform parent { get { return m_parent; } set { SetParent(value); } }
         public int childCount { get { return children.Count; } }
-        public Transform root { get { return m_parent == null ? this : m_parent.root; } }
 
         public Vector3 position
         {
@@ -186,7 +175,6 @@ namespace UnityEngine
         }
         public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
         public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
@@ -205,15 +193,12 @@ namespace UnityEngine
         internal void AttachAsset(Transform p) { m_parent = p; p.children.Add(this); }
 
         public Transform GetChild(int i) { return children[i]; }
-        public int GetSiblingIndex() { return m_parent == null ? 0 : m_parent.children.IndexOf(this); }
-        public void SetSiblingIndex(int i)
+        public void SetAsLastSibling()
         {
             if (m_parent == null) return;
             m_parent.children.Remove(this);
-            m_parent.children.Insert(Math.Max(0, Math.Min(i, m_parent.children.Count)), this);
+            m_parent.children.Add(this);
         }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
         public Transform Find(string path)
         {
@@ -236,9 +221,6 @@ namespace UnityEngine
                     foreach (T t in ch.FindInChildren<T>(includeInactive)) yield return t;
         }
 
-        public void LookAt(Transform target) { }
-        public void Translate(Vector3 v) { localPosition += v; }
-        public void Rotate(Vector3 euler) { localRotation = Quaternion.Euler(eulerAngles + euler); }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }
 
@@ -248,11 +230,6 @@ namespace UnityEngine
         public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = value; } }
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
-        public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
-        {
-            sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
-        }
-        public enum Axis { Horizontal, Vertical }
     }
 
     public class Behaviour : Component
@@ -280,9 +257,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
         public void StopCoroutine(IEnumerator routine) { Engine.coroutines.Where(c => c.root == routine).ToList().ForEach(c => c.stopped = true); }
         public void StopAllCoroutines() { Engine.coroutines.Where(c => c.owner == this).ToList().ForEach(c => c.stopped = true); }
-        public void Invoke(string method, float time) { Engine.Later(time, () => Engine.Call(this, method)); }
-        public void CancelInvoke() { }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Coroutine : YieldInstruction
@@ -296,7 +270,6 @@ namespace UnityEngine
 
     public class YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction
     {
         internal float seconds;
@@ -309,18 +282,7 @@ namespace UnityEngine
         public bool MoveNext() { return keepWaiting; }
         public void Reset() { }
     }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
 }

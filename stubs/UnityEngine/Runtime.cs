@@ -68,7 +68,6 @@ namespace UnityEngine
 
         /// <summary>A device's answer; this machine reports a local network.</summary>
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static void Quit() { }
     }
 
     /// <summary>Unity's key/value store, kept as a JSON file in the save folder.</summary>
@@ -91,13 +90,9 @@ namespace UnityEngine
         }
         private static void Set(string key, object v) { Data[key] = v; Save(); }
         public static void Save() { File.WriteAllText(file, JsonConvert.SerializeObject(Data)); }
-        public static bool HasKey(string key) { return Data.ContainsKey(key); }
-        public static void DeleteKey(string key) { Data.Remove(key); Save(); }
         public static int GetInt(string key, int def = 0) { return Data.TryGetValue(key, out object v) ? Convert.ToInt32(v) : def; }
-        public static float GetFloat(string key, float def = 0) { return Data.TryGetValue(key, out object v) ? Convert.ToSingle(v) : def; }
         public static string GetString(string key, string def = "") { return Data.TryGetValue(key, out object v) ? Convert.ToString(v) : def; }
         public static void SetInt(string key, int v) { Set(key, v); }
-        public static void SetFloat(string key, float v) { Set(key, v); }
         public static void SetString(string key, string v) { Set(key, v); }
     }
 
@@ -116,9 +111,7 @@ namespace UnityEngine
     }
 
     public class Sprite : Object { }
-    public class Texture2D : Object { }
     public class Material : Object { }
-    public class Shader : Object { public static Shader Find(string n) { return new Shader { name = n }; } }
     public class AudioClip : Object { }
     public class TextAsset : Object
     {
@@ -128,13 +121,11 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, mute, playOnAwake;
+        public bool loop;
         public float volume = 1, pitch = 1;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
-        public void UnPause() { isPlaying = clip != null; }
-        public void PlayOneShot(AudioClip c) { }
     }
 }

@@ -78,19 +78,13 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
         public float fillAmount = 1;
-        public Type type;
-        public void SetNativeSize() { }
     }
-
-    public class RawImage : MaskableGraphic { }
 
     public class Selectable : UIBehaviour
     {
@@ -177,7 +171,7 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour
     {
         public RectTransform content;
-        public float verticalNormalizedPosition = 1, horizontalNormalizedPosition;
+        public float verticalNormalizedPosition = 1;
     }
 }
 
@@ -186,6 +180,5 @@ namespace UnityEngine
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1;
-        public bool interactable = true, blocksRaycasts = true;
     }
 }

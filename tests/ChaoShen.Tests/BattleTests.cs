@@ -235,7 +235,7 @@ namespace ChaoShen.Tests
             NewMatch();
             DataMag.Instance.SetheroDesArgs = Saver.heroData.Take(5).Select(Saver.getHeroDesData).ToList();
             UIManager.GetInstance().ShowUIForms("Fight", "uilayer_1"); // the HUD starts the match on the map
-            Play.Do("click Canvas/uilayer_1/Fight/rougelikeBg/ItemOne");
+            AllBuildMag.Instance.Zanting = false; // the match goes on without a tactic (a card would change the damage)
             Player.Run(100);
             Touch(blueTop, redCrystal, 1.8f);
             Player.Run(22);
