@@ -67,8 +67,6 @@ namespace Spine
 
         public void ClearTracks() { current = null; }
 
-        public TrackEntry GetCurrent(int trackIndex) { return current; }
-
         public void Update(float delta)
         {
             TrackEntry entry = current;
