@@ -1,23 +1,9 @@
 // Stand-in for DOTween's Kill and its shortcuts on transforms and sprites (DG.Tweening): a tween moves a transform's y, its scale
 // or a sprite's alpha to the end value over its duration, with the frames.
-using System;
 using UnityEngine;
 
 namespace DG.Tweening
 {
-    internal sealed class ValueTween : Tween
-    {
-        private readonly Action<float> apply;
-
-        internal ValueTween(float duration, Action<float> apply) { this.duration = duration; this.apply = apply; }
-
-        internal override bool Step(float dt)
-        {
-            apply(Mathf.Clamp01((elapsed + dt) / duration));
-            return base.Step(dt);
-        }
-    }
-
     public static class TweenExtensions
     {
         /// <summary>As in DOTween, killing a null tween does nothing.</summary>
@@ -29,13 +15,13 @@ namespace DG.Tweening
         public static Tween DOMoveY(this Transform target, float endValue, float duration)
         {
             float from = target.position.y;
-            return new ValueTween(duration, t => { Vector3 p = target.position; p.y = Mathf.Lerp(from, endValue, t); target.position = p; });
+            return new Tweener { duration = duration, apply = (t, _) => { Vector3 p = target.position; p.y = Mathf.Lerp(from, endValue, t); target.position = p; } };
         }
 
         public static Tween DOScale(this Transform target, float endValue, float duration)
         {
             Vector3 from = target.localScale;
-            return new ValueTween(duration, t => target.localScale = Vector3.Lerp(from, Vector3.one * endValue, t));
+            return new Tweener { duration = duration, apply = (t, _) => target.localScale = Vector3.Lerp(from, Vector3.one * endValue, t) };
         }
     }
 
@@ -44,7 +30,7 @@ namespace DG.Tweening
         public static Tween DOFade(this SpriteRenderer target, float endValue, float duration)
         {
             float from = target.color.a;
-            return new ValueTween(duration, t => { Color c = target.color; c.a = Mathf.Lerp(from, endValue, t); target.color = c; });
+            return new Tweener { duration = duration, apply = (t, _) => { Color c = target.color; c.a = Mathf.Lerp(from, endValue, t); target.color = c; } };
         }
     }
 }
