@@ -63,19 +63,21 @@ namespace UnityEngine
             return null;
         }
 
-        internal static void Call(object target, string message)
+        /// <summary>Sends a message (a method found by its name and its arguments' types) to a script, if it has one.</summary>
+        internal static void Call(object target, string message, params object[] args)
         {
-            string key = target.GetType().FullName + "." + message;
+            Type[] types = args.Select(a => a.GetType()).ToArray();
+            string key = target.GetType().FullName + "." + message + "(" + string.Join(",", types.Select(t => t.Name)) + ")";
             if (!methods.TryGetValue(key, out MethodInfo m))
             {
                 for (Type t = target.GetType(); t != null && m == null; t = t.BaseType)
-                    m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                    m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, types, null);
                 methods[key] = m;
             }
             if (m == null) return;
             Guard(() =>
             {
-                object r = m.Invoke(target, null);
+                object r = m.Invoke(target, args);
                 if (r is IEnumerator e && target is MonoBehaviour mb) StartCoroutine(mb, e);
             });
         }
@@ -237,10 +239,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in AllObjects().ToList())
                 foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
-                {
-                    MethodInfo m = mb.GetType().GetMethod("OnApplicationFocus", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(bool) }, null);
-                    if (m != null && mb.isActiveAndEnabled) Guard(() => m.Invoke(mb, new object[] { focus }));
-                }
+                    if (mb.isActiveAndEnabled) Call(mb, "OnApplicationFocus", focus);
         }
 
 

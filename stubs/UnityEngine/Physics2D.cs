@@ -3,7 +3,6 @@
 // when their circles overlap: both get OnCollisionEnter2D, and OnCollisionExit2D when they part or one is disabled.
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -75,13 +74,7 @@ namespace UnityEngine
             if (to.destroyed || !to.gameObject.activeInHierarchy) return;
             Collision2D collision = new Collision2D { collider = other };
             foreach (MonoBehaviour mb in to.gameObject.components.OfType<MonoBehaviour>().ToList())
-                for (System.Type t = mb.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                {
-                    MethodInfo m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new[] { typeof(Collision2D) }, null);
-                    if (m == null) continue;
-                    Engine.Guard(() => m.Invoke(mb, new object[] { collision }));
-                    break;
-                }
+                Engine.Call(mb, message, collision);
         }
     }
 }
