@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 
 namespace UnityEngine
@@ -33,8 +34,15 @@ namespace UnityEngine
         private static void Write(LogType type, object message, string stack = "")
         {
             string text = message == null ? "Null" : message.ToString();
-            if (Application.logToConsole) Console.Error.WriteLine("[" + type + "] " + text);
+            if (Application.logToConsole) Console.Error.WriteLine("[" + type + "] " + text + Where(stack));
             Application.Log(text, stack, type);
+        }
+
+        /// <summary>The stack's top frame within the game's scripts (src/), as Unity's console shows where it was thrown.</summary>
+        private static string Where(string stack)
+        {
+            Match at = Regex.Match(stack, @"at (.+?) in .*[\\/](src[\\/].+):line (\d+)");
+            return at.Success ? "\n  " + at.Groups[1].Value + " (at " + at.Groups[2].Value.Replace('\\', '/') + ":" + at.Groups[3].Value + ")" : "";
         }
     }
 

@@ -10,7 +10,7 @@ using Xunit;
 namespace ChaoShen.Tests
 {
     /// <summary>The match's rules, on a small map made here (the battle map is an engine scene).</summary>
-    public class BattleTests
+    public class BattleTests : GameTest
     {
         private GameObject map;
         private Player_Mag blueTop, blueWild;
@@ -22,7 +22,7 @@ namespace ChaoShen.Tests
         /// <summary>
         /// A map along x: the blue base at 0, the red base at 100; three routes (top y=10, mid y=0, bottom y=-10),
         /// each base -> middle -> base; a crystal, two gate towers and one tower a lane a side (red's top heroes hold
-        /// RedBuild/Xia); a top laner and a jungler a side; a jungle creep a side.
+        /// RedBuild/Xia); five heroes a side, as the match screen's rows read them; a jungle creep a side.
         /// </summary>
         private void NewMatch()
         {
@@ -67,6 +67,11 @@ namespace ChaoShen.Tests
             blueWild = Unit<Player_Mag>(players, "B_Wild", camp.blueCamp, Professional.AWild, IsCreeps.hero, 0, 0);
             redTop = Unit<Enemy_Mag>(enemies, "R_Top", camp.redCamp, Professional.OnTheRoad, IsCreeps.hero, 0, 0);
             redWild = Unit<Enemy_Mag>(enemies, "R_Wild", camp.redCamp, Professional.AWild, IsCreeps.hero, 0, 0);
+            foreach (Professional p in new[] { Professional.TheMiddle, Professional.UnderTheRoad, Professional.Auxiliary })
+            {
+                Unit<Player_Mag>(players, "B_" + p, camp.blueCamp, p, IsCreeps.hero, 0, 0);
+                Unit<Enemy_Mag>(enemies, "R_" + p, camp.redCamp, p, IsCreeps.hero, 0, 0);
+            }
 
             Transform prefabs = Node("Prefabs", map.transform, 0, 0);
             prefabs.gameObject.SetActive(false);

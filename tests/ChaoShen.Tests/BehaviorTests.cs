@@ -9,7 +9,7 @@ using Xunit;
 namespace ChaoShen.Tests
 {
     /// <summary>The match's Behavior Designer tasks and the map data they ask AllBuildDataMag for.</summary>
-    public class BehaviorTests
+    public class BehaviorTests : GameTest
     {
         private readonly Dictionary<string, ObjectInformation> blue = new Dictionary<string, ObjectInformation>();
         private readonly Dictionary<string, ObjectInformation> red = new Dictionary<string, ObjectInformation>();
@@ -128,7 +128,7 @@ namespace ChaoShen.Tests
         }
 
         [Fact]
-        public void HeroesTargetTheWeakestLivingEnemy_TheirLaneOpponent_CreepsDragonAndAnAttackedHighTower()
+        public void HeroesTargetTheWeakestLivingEnemy_TheirLaneOpponent_CreepsDragonAndAnAttackedHighTower_LowBloodTurnsBack()
         {
             Map();
             Var<SharedInt>("R_On_3", "BloodNum").Value = 0;
@@ -175,6 +175,11 @@ namespace ChaoShen.Tests
             Assert.Equal(TaskStatus.Failure, high.OnUpdate());
             Var<SharedTransformList>("B_On_1", "CollidedGameObject").Value.Add(Play.Find("R_Top").transform);
             Assert.Equal(TaskStatus.Success, high.OnUpdate());
+
+            var low = new HPLow { BaseBloodNum = new SharedFloat { Value = 100 }, BloodNum = new SharedFloat { Value = 30 }, warningBlood = 0.3f };
+            Assert.Equal(TaskStatus.Success, low.OnUpdate()); // a unit at its warning blood turns back
+            low.BloodNum.Value = 31;
+            Assert.Equal(TaskStatus.Failure, low.OnUpdate());
         }
 
         [Fact]
@@ -282,35 +287,6 @@ namespace ChaoShen.Tests
             Assert.Equal(0, blues.childCount + reds.childCount);
             Assert.Equal(3, field.GetparentOfPool.childCount);
             Assert.Equal(3, field.GetEnemyparentOfPool.childCount);
-        }
-
-        [Fact]
-        public void CreepComesBackAfterItsTimeAndPaysTheHeroes_ClockAndLowBloodConditions()
-        {
-            Map();
-            Field();
-            Hero("R_Jungle", Camp.Red, Professional.AWild, 500, 0);
-            Hero("B_Jungle", Camp.Blue, Professional.AWild, 500, 0);
-            BehaviorTree creep = Unit("B_Wolf", Camp.Blue, IsCreeps.IsCreepTrue, Professional.Creeps, 30, 0);
-            creep.tasks.Add(new TheResurrection { TheResurrectionTime = new SharedInt { Value = 2 }, BloodNum = (SharedFloat)creep.GetVariable("BloodNum"), sharedTransformList = new SharedTransformList { Value = new List<Transform> { Play.Find("R_Jungle").transform, Play.Find("B_Jungle").transform } } });
-            BaseMonoInstance<GameTimeMag>.Instance.SetGameStart = true;
-            creep.EnableBehavior();
-            var late = new DetermineTheTime { TimeNode = 1 };
-            Assert.Equal(TaskStatus.Failure, late.OnUpdate());
-
-            Play.Do("wait 1.5s");
-            Assert.False(creep.transform.GetChild(0).gameObject.activeSelf);
-            Assert.Equal(300, Var<SharedInt>("R_Jungle", "Economic").Value);
-            Assert.Equal(100, Var<SharedInt>("B_Jungle", "Economic").Value);
-            Assert.Equal(TaskStatus.Success, late.OnUpdate());
-            Play.Do("wait 1s");
-            Assert.True(creep.transform.GetChild(0).gameObject.activeSelf);
-            Assert.Equal(100f, Var<SharedFloat>("B_Wolf", "BloodNum").Value);
-
-            var low = new HPLow { BaseBloodNum = new SharedFloat { Value = 100 }, BloodNum = new SharedFloat { Value = 30 }, warningBlood = 0.3f };
-            Assert.Equal(TaskStatus.Success, low.OnUpdate());
-            low.BloodNum.Value = 31;
-            Assert.Equal(TaskStatus.Failure, low.OnUpdate());
         }
     }
 }

@@ -7,12 +7,14 @@ using Xunit;
 namespace ChaoShen.Tests
 {
     /// <summary>The cup: the bracket, the lineup, the match screen, the result and the reward.</summary>
-    public class CupTests
+    public class CupTests : GameTest
     {
         private const string Bracket = "Canvas/uilayer_1/PromotePanel_/";
         private const string Lineup = "Canvas/uilayer_1/GoOutToFight/";
         private const string Cell = Lineup + "Candidate/Viewport/Content/";
         private const string Fight = "Canvas/uilayer_1/Fight/";
+
+        public CupTests() { mapMissing = true; }
 
         private static string Text(string path) { return Play.Get<Text>(path).text; }
         private static string Tip() { return Text("Canvas/uilayer_1/TipsPanel/Text1"); }

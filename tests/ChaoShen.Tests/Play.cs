@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -14,11 +16,20 @@ namespace ChaoShen.Tests
     {
         private static readonly Type[] singletons = { typeof(Singleton<>), typeof(BaseInstance<>), typeof(BaseMonoInstance<>), typeof(Utils.SingleInstance<>) };
 
+        /// <summary>The exceptions the game logged since the new save, with their stacks (the engine logs them and goes on).</summary>
+        private static readonly List<string> exceptions = new List<string>();
+
+        static Play()
+        {
+            Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Exception) lock (exceptions) exceptions.Add(text + "\n" + stack); };
+        }
+
         /// <summary>A new save folder, then a start.</summary>
         public static void NewSave()
         {
             string dir = Path.Combine(Path.GetTempPath(), "chaoshen-test-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("CHAOSHEN_SAVE", dir);
+            lock (exceptions) exceptions.Clear();
             Restart();
         }
 
@@ -38,6 +49,25 @@ namespace ChaoShen.Tests
             string output = Player.Command(command);
             Player.Run(1);
             return output;
+        }
+
+        /// <summary>Fails on an exception the game logged, but those of the missing battle map where the test expects it.</summary>
+        public static void NoExceptionLogged(bool mapMissing)
+        {
+            string[] unexpected;
+            lock (exceptions) unexpected = exceptions.Where(e => !(mapMissing && OfMissingMap(e))).ToArray();
+            Assert.True(unexpected.Length == 0, string.Join("\n", unexpected));
+        }
+
+        /// <summary>
+        /// Whether an exception comes of the missing battle map (an engine scene, not written): thrown on a line of the game
+        /// that finds "GameMap 3", or in the Awake of the map's AllBuildMag, made without its map.
+        /// </summary>
+        private static bool OfMissingMap(string stack)
+        {
+            Match at = Regex.Match(stack, @" in (.+):line (\d+)");
+            return stack.Contains("at AllBuildMag.Awake()")
+                || at.Success && File.ReadLines(at.Groups[1].Value).ElementAt(int.Parse(at.Groups[2].Value) - 1).Contains("\"GameMap 3\"");
         }
 
         public static GameObject Find(string path) { return Engine.FindPath(path); }
@@ -72,5 +102,14 @@ namespace ChaoShen.Tests
                 else if (!f.FieldType.IsValueType || f.FieldType == typeof(bool)) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
             }
         }
+    }
+
+    /// <summary>A test of the game: it fails when the game logs an exception that the test does not expect.</summary>
+    public abstract class GameTest : IDisposable
+    {
+        /// <summary>Whether the test opens the match screen from the player, whose battle map is missing.</summary>
+        protected bool mapMissing;
+
+        public void Dispose() { Play.NoExceptionLogged(mapMissing); }
     }
 }

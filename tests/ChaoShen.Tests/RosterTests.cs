@@ -10,7 +10,7 @@ using Xunit;
 namespace ChaoShen.Tests
 {
     /// <summary>The roster (list, sheet, captain, promote, release) and scouting.</summary>
-    public class RosterTests
+    public class RosterTests : GameTest
     {
         private const string Menu = "Canvas/uilayer_1/ChaoShenMain/DownPanel/";
         private const string Hero = "Canvas/uilayer_1/mainScene_UIHero/";

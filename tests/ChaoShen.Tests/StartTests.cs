@@ -7,7 +7,7 @@ using Xunit;
 namespace ChaoShen.Tests
 {
     /// <summary>The start, the main menu and the top bar.</summary>
-    public class StartTests
+    public class StartTests : GameTest
     {
         private const string Menu = "Canvas/uilayer_1/ChaoShenMain/";
         private const string Top = "Canvas/uilayer_1/GlobalTopPanel/";

@@ -11,7 +11,7 @@ using Xunit;
 namespace ChaoShen.Tests
 {
     /// <summary>The clock, the timers, the log file, the tweens and the UI helpers.</summary>
-    public class ToolsTests
+    public class ToolsTests : GameTest
     {
         private static void FramesUntil(Func<bool> done)
         {

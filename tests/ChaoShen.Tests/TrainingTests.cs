@@ -6,7 +6,7 @@ using Xunit;
 namespace ChaoShen.Tests
 {
     /// <summary>Training: five slots, one per attribute; pick a hero, pay, wait, then finish for a raise.</summary>
-    public class TrainingTests
+    public class TrainingTests : GameTest
     {
         private const string Panel = "Canvas/uilayer_1/TrainingPanel/";
         private const string Slot = Panel + "TrainingBg/ItemBg_1/";
