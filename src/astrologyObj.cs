@@ -165,6 +165,7 @@ public class astrologyObj : MonoBehaviour {
 			if(theReduce.isEnough){
 				sState.btn[0].GetComponent<Image>().material = null;
 				sState.btn[0].onClick.AddListener(()=>{
+					Saver.reduce(info.m_unLock,true);
 					search = Saver.lockSearchData(info.id,this);
 				});
 			}else{

@@ -13,6 +13,7 @@ namespace Utils
         private void Add(TKey key, Delegate handler)
         {
             events.TryGetValue(key, out Delegate d);
+            if (d != null && Array.IndexOf(d.GetInvocationList(), handler) >= 0) return;
             events[key] = d == null ? handler : Delegate.Combine(new[] { d, handler });
         }
 

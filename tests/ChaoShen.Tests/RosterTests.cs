@@ -169,7 +169,7 @@ namespace ChaoShen.Tests
         }
 
         [Fact]
-        public void ScoutListShowsEachSlot_UnlocksOnlyWhatTheMaterialsCover()
+        public void ScoutListShowsEachSlot_UnlockingPaysWhatTheMaterialsCover()
         {
             Play.NewSave();
             Play.Do("click " + Menu + "Scout");
@@ -181,8 +181,10 @@ namespace ChaoShen.Tests
 
             Play.Do("click " + Row(3) + "Unlock/Btn");
             Assert.True(Play.Shown(Row(3) + "Unlock"));
+            Assert.Equal(5100, Saver.getMat(materKind.C2).count);
             Play.Do("click " + Row(2) + "Unlock/Btn");
             Assert.True(Play.Shown(Row(2) + "Free"));
+            Assert.Equal(4600, Saver.getMat(materKind.C2).count);
             Assert.Equal((int)astrologyState.free, Search(3).state);
             Assert.DoesNotContain(Saver.searchData, s => s.index == 4);
 
@@ -191,11 +193,13 @@ namespace ChaoShen.Tests
         }
 
         [Fact]
-        public void ChoosingPicksOneFunctionPerBar_RerollDropsThem_StartSavesThem()
+        public void ChoosingPicksOneFunctionPerBar_AlsoInAReopenedForm_RerollDropsThem_StartSavesThem()
         {
             Play.NewSave();
             Play.Do("click " + Menu + "Scout");
             Play.Do("click " + Row(0) + "Free/Btn");
+            Play.Do("click " + Astro + "Back");
+            Play.Do("click " + Menu + "Scout"); // the choice goes on in the reopened form
             int[] rolled = Search(1).unSureFuncId;
             Func<int, string> name = i => Table<astrologyFuncInfo>(rolled[i]).funcName;
             Assert.Equal(name(5), Text(Row(0) + "Select/Bar2/F2/Text"));
