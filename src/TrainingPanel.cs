@@ -379,9 +379,8 @@ public class TrainingPanel : BaseUIForm
         reduceArg[] args = new reduceArg[2];
         args[0] = BaseInstance<TrainingConfgMag>.Instance.GetDataByIndex((int)indx).cost[0];
         args[1] = BaseInstance<TrainingConfgMag>.Instance.GetDataByIndex((int)indx).TheTrainingData[0];
-        Saver.reduce(args, true);
-
-        Saver.startTest(heroarg, DataMag.Instance.SetClickIndex + 1, BaseInstance<TrainingConfgMag>.Instance.GetDataByIndex((int)indx).time);
+        if (Saver.reduce(args, true).isEnough)
+            Saver.startTest(heroarg, DataMag.Instance.SetClickIndex + 1, BaseInstance<TrainingConfgMag>.Instance.GetDataByIndex((int)indx).time);
 
         UpgradePanel.GetComponent<RectTransform>().DOAnchorPosY(-HightNum, 0.2f).OnComplete(() => { UpgradePanel.SetActive(false); });
 

@@ -25,7 +25,7 @@ namespace ChaoShen.Tests
         }
 
         [Fact]
-        public void EmptySlotsOfferTraining_PickingAHeroShowsItsCost_StartPaysAndCountsDown()
+        public void EmptySlotsOfferTraining_PickingAHeroShowsItsCost_StartPaysAndCountsDown_OrIsRefusedUnpaid()
         {
             Play.NewSave();
             Play.Do("click Canvas/uilayer_1/ChaoShenMain/DownPanel/Train");
@@ -54,6 +54,13 @@ namespace ChaoShen.Tests
             Assert.False(Play.Shown(Panel + "UpgradePanel"));
             Assert.Matches("^00:0[45]$", Text(Slot + "TimeText"));
             Assert.InRange(Play.Get<Image>(Slot + "SliderValue").fillAmount, 0.7f, 1f);
+
+            Play.Do("click " + Panel + "TrainingBg/ItemBg_2/Click"); // 50 coins left: a second training is refused
+            Play.Do("click " + Picker + "01/Icon");
+            Play.Do("click " + Panel + "TrainingBg/ItemBg_2/Click");
+            Assert.Equal(0, Saver.heroData[1].testState);
+            Assert.Equal(50, Saver.getMat(materKind.coin).count);
+            Assert.Equal("开始训练", Text(Panel + "TrainingBg/ItemBg_2/Click/Text"));
         }
 
         [Fact]
