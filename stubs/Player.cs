@@ -5,6 +5,8 @@
 //   click PATH            a Button, a Toggle, or a pointer-click handler
 //   type PATH TEXT        an InputField's text, then its onEndEdit
 //   drag FROM TO          the drag handlers of FROM, the pointer ending over TO
+//   press PATH            the pointer going down on PATH's handler (a press held until release)
+//   release PATH          the pointer coming up on PATH's handler
 //   show [PATH]           the active objects: names, texts, sprites, buttons, toggles, sliders, sounds
 //   quit
 // PATH is names joined by '/', from a root object (e.g. Canvas/uilayer_1/ChaoShenMain/DownPanel/Start).
@@ -76,6 +78,8 @@ public static class Player
                     field.onEndEdit.Invoke(field.text);
                     return "";
                 case "drag": return Drag(Find(words[1]), Find(words[2]));
+                case "press": return Send<IPointerDownHandler>(Find(words[1]), "press", (h, data) => h.OnPointerDown(data));
+                case "release": return Send<IPointerUpHandler>(Find(words[1]), "release", (h, data) => h.OnPointerUp(data));
                 case "show":
                     StringBuilder sb = new StringBuilder();
                     if (words.Length > 1) Show(Find(words[1]), 0, sb);
@@ -105,10 +109,27 @@ public static class Player
         return null;
     }
 
-    private static string Click(GameObject go)
+    /// <summary>The pointer over go.</summary>
+    private static PointerEventData Over(GameObject go)
     {
         PointerEventData data = new PointerEventData { pointerEnter = go, position = go.transform.position };
         data.pointerCurrentRaycast.gameObject = go;
+        return data;
+    }
+
+    /// <summary>One pointer event, sent to the handler of type T that go has, or says that go takes none.</summary>
+    private static string Send<T>(GameObject go, string what, Action<T, PointerEventData> send) where T : class
+    {
+        T h = Handler<T>(go);
+        if (h == null) return go.name + " takes no " + what + "\n";
+        PointerEventData data = Over(go);
+        Engine.Guard(() => send(h, data));
+        return "";
+    }
+
+    private static string Click(GameObject go)
+    {
+        PointerEventData data = Over(go);
         IPointerClickHandler click = Handler<IPointerClickHandler>(go);
         if (click == null) return go.name + " takes no click\n";
         if (click is Selectable s && !s.interactable) return go.name + " is not interactable\n";

@@ -115,7 +115,7 @@ namespace ChaoShen.Tests
         }
     
         [Fact]
-        public void MatchScreenOpensItsHud_TacticPickAndTabsAndSpeed()
+        public void MatchScreenOpensItsHud_TacticPickAndTabsAndSpeed_AHeldTacticExplainsItself()
         {
             Play.NewSave();
             StartMatch();
@@ -126,7 +126,7 @@ namespace ChaoShen.Tests
             Assert.Equal("兄弟们,开冲!", Text(Fight + "MiddlePanel/Live/Talking/Text"));
             Assert.Equal("LCBM", Play.Find("SoundManager").GetComponent<AudioSource>().clip.name);
             Assert.Equal("经济达到2000开启下次战术调整", Text(Fight + "rougelikeBg/NextTittle"));
-            string skill = Play.Get<Image>(Fight + "rougelikeBg/ItemOne/Icon").sprite.name;
+            string skill = Play.Get<Image>(Fight + "rougelikeBg/ItemOne/Icon").sprite.name, name = Text(Fight + "rougelikeBg/ItemOne/Tittle");
             Assert.Equal("LV 1", Text(Fight + "rougelikeBg/ItemOne/Level"));
 
             Play.Do("click " + Fight + "rougelikeBg/ItemOne");
@@ -138,6 +138,11 @@ namespace ChaoShen.Tests
             Assert.False(Play.Shown(Fight + "MiddlePanel/Tactics/Content/Skill2"));
             Assert.Equal(skill, Play.Get<Image>(Fight + "MiddlePanel/Tactics/Content/Skill1/Icon").sprite.name);
             Assert.Equal("1", Text(Fight + "MiddlePanel/Tactics/Content/Skill1/Text"));
+            Play.Do("press " + Fight + "MiddlePanel/Tactics/Content/Skill1"); // held, the tactic explains itself
+            Assert.Equal(name, Text(Fight + "MiddlePanel/Tactics/Content/SkillsExplanation/Tittle"));
+            Assert.Equal("LV1", Text(Fight + "MiddlePanel/Tactics/Content/SkillsExplanation/Level"));
+            Play.Do("release " + Fight + "MiddlePanel/Tactics/Content/Skill1");
+            Assert.False(Play.Shown(Fight + "MiddlePanel/Tactics/Content/SkillsExplanation"));
             Play.Do("click " + Fight + "Button/Button2");
             Assert.True(Play.Shown(Fight + "MiddlePanel/Information"));
             Assert.Equal("选中标签", Play.Get<Image>(Fight + "Button/Button2").sprite.name);
