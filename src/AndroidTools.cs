@@ -19,6 +19,7 @@ public static class androidTools
 
     public static T CallAndroid<T>(string methordName)
     {
+        if (jo == null) Init();
         return jo.Call<T>(methordName);
     }
 

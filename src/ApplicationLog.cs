@@ -50,6 +50,10 @@ public class ApplicationLog : MonoBehaviour
             {
                 _strPath = Application.dataPath.Replace("Assets", "") + "Log";
             }
+            else
+            {
+                _strPath = Application.persistentDataPath + "/Log";
+            }
 
             return _strPath;
         }
@@ -94,6 +98,7 @@ public class ApplicationLog : MonoBehaviour
     //销毁时释放IO资源
     void OnDestroy()
     {
+        Application.logMessageReceived -= MyLogCallback;
         lock (lockObj)
         {
             mStreamWrite.Close();

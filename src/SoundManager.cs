@@ -214,7 +214,7 @@ public class SoundManager : MonoBehaviour
             return null;
         }
         AudioClip audioClip = FactoryManager.assetFactory.GetAudio(soundPath);
-        if (audioSource == null)
+        if (!SoundEnableAudioSourceList.TryGetValue(ID, out audioSource))
         {
             audioSource = new List<AudioSource>();
         }
@@ -355,6 +355,7 @@ public class SoundManager : MonoBehaviour
         AudioSource AS = null;
         if (MusicEnableAudioSourceList.TryGetValue(ID, out AS))
         {
+            Addressables.Release(AS.clip);
             StopAudioClip(AS);
             MusicEnableAudioSourceList.Remove(ID);
             RemoveAudioSource(AS);
@@ -396,7 +397,7 @@ public class SoundManager : MonoBehaviour
                 if (!audio.isPlaying)
                 {
                     RemoveAudioSource(audio);
-                    item.Value.RemoveAt(i); ;
+                    item.Value.RemoveAt(i--);
                     if (SoundEffectCallBackList.ContainsKey(item.Key))
                     {
                         SoundEffectCallBackList[item.Key]();

@@ -17,12 +17,12 @@ public class TweenPosition : BaseTween
 
     public static void Begin(GameObject go, Vector3 to, float time, TweenCallbackDelegate finishCallBack, bool isLocalPos)
     {
-        Begin(go, go.transform.position, to, time, TweenType.EasyInOut.ToString(), TweenLoopType.Once, finishCallBack, isLocalPos);
+        Begin(go, isLocalPos ? go.transform.localPosition : go.transform.position, to, time, TweenType.EasyInOut.ToString(), TweenLoopType.Once, finishCallBack, isLocalPos);
     }
 
     public static void Begin(GameObject go, Vector3 to, float time, string type, TweenCallbackDelegate finishCallBack, bool isLocalPos)
     {
-        Begin(go, go.transform.position, to, time, type, TweenLoopType.Once, finishCallBack, isLocalPos);
+        Begin(go, isLocalPos ? go.transform.localPosition : go.transform.position, to, time, type, TweenLoopType.Once, finishCallBack, isLocalPos);
     }
 
     public static void Begin(GameObject go, Vector3 to, float time, TweenCallbackDelegate finishCallBack)

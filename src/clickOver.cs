@@ -60,6 +60,7 @@ public class clickOver : MonoBehaviour, IPointerClickHandler, IPointerDownHandle
             }
             else
             {
+                hasPassedEvent = false;
                 return;
             }
             

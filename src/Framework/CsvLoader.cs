@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
+using UnityEngine.ResourceManagement.AsyncOperations;
 
 namespace Utils
 {
@@ -12,7 +13,8 @@ namespace Utils
     {
         public static async Task<List<string[]>> LoadCsvFileList(string path)
         {
-            TextAsset text = await Addressables.LoadAssetAsync<TextAsset>(path).Task;
+            AsyncOperationHandle<TextAsset> handle = Addressables.LoadAssetAsync<TextAsset>(path);
+            TextAsset text = await handle.Task;
             List<string[]> rows = new List<string[]>();
             if (text == null) return rows;
             foreach (string line in text.text.Split('\n'))
@@ -20,6 +22,7 @@ namespace Utils
                 string row = line.TrimEnd('\r');
                 if (row.Length > 0) rows.Add(row.Split(','));
             }
+            Addressables.Release(handle);
             return rows;
         }
     }

@@ -8,26 +8,26 @@ namespace Utils
     /// </summary>
     public class EventController<TKey> : SingleInstance<EventController<TKey>>
     {
-        private readonly Dictionary<TKey, Delegate> events = new Dictionary<TKey, Delegate>();
+        private readonly Dictionary<TKey, Delegate[]> events = new Dictionary<TKey, Delegate[]>();
 
         private void Add(TKey key, Delegate handler)
         {
-            events.TryGetValue(key, out Delegate d);
-            if (d != null && Array.IndexOf(d.GetInvocationList(), handler) >= 0) return;
-            events[key] = d == null ? handler : Delegate.Combine(new[] { d, handler });
+            events.TryGetValue(key, out Delegate[] d);
+            if (d != null && Array.IndexOf(d, handler) >= 0) return;
+            events[key] = d == null ? new[] { handler } : new List<Delegate>(d) { handler }.ToArray();
         }
 
         private void Remove(TKey key, Delegate handler)
         {
-            if (!events.TryGetValue(key, out Delegate d) || d == null) return;
-            Delegate[] list = d.GetInvocationList();
+            if (!events.TryGetValue(key, out Delegate[] d) || d == null) return;
+            Delegate[] list = d;
             for (int i = list.Length - 1; i >= 0; i--)
             {
                 if (list[i].Equals(handler))
                 {
                     List<Delegate> rest = new List<Delegate>(list);
                     rest.RemoveAt(i);
-                    events[key] = rest.Count == 0 ? null : Delegate.Combine(rest.ToArray());
+                    events[key] = rest.Count == 0 ? null : rest.ToArray();
                     return;
                 }
             }
@@ -40,8 +40,8 @@ namespace Utils
 
         public void OnEvent(TKey key)
         {
-            if (!events.TryGetValue(key, out Delegate d) || d == null) return;
-            foreach (Delegate h in d.GetInvocationList())
+            if (!events.TryGetValue(key, out Delegate[] d) || d == null) return;
+            foreach (Delegate h in d)
             {
                 if (h is Action a) a();
                 else h.DynamicInvoke(new object[] { null });
@@ -50,8 +50,8 @@ namespace Utils
 
         public void OnEvent<A>(TKey key, A arg)
         {
-            if (!events.TryGetValue(key, out Delegate d) || d == null) return;
-            foreach (Delegate h in d.GetInvocationList())
+            if (!events.TryGetValue(key, out Delegate[] d) || d == null) return;
+            foreach (Delegate h in d)
             {
                 if (h is Action a) a();
                 else h.DynamicInvoke(arg);

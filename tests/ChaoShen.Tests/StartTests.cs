@@ -35,6 +35,11 @@ namespace ChaoShen.Tests
         {
             Play.NewSave();
             Assert.True(Play.Find("SoundManager").GetComponent<AudioSource>().isPlaying);
+            FactoryManager.assetFactory = new AssetFactory(); // as a new process has it (the statics are cleared between starts)
+            AudioSource first = SoundManager.Instance.PlayAudioOnce(0), second = SoundManager.Instance.PlayAudioOnce(1);
+            SoundManager.Instance.StopAudio(0);
+            Assert.False(first.isPlaying);
+            Assert.True(second.isPlaying);
             Play.Do("click " + Menu + "MiddlePanel/Shop");
             Assert.Equal("功能开发中!敬请期待!", Play.Get<Text>("Canvas/uilayer_1/TipsPanel/Text1").text);
             Play.Do("wait 2.5s");

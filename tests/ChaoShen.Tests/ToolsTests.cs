@@ -90,6 +90,14 @@ namespace ChaoShen.Tests
             CharaterTweenMove.Begin(hero, new Vector3(3, 0, 4), 0.5f);
             Player.Run(20);
             Assert.Equal(new Vector3(3, 0, 4), hero.transform.position);
+
+            GameObject card = new GameObject("Card"), hand = new GameObject("Hand");
+            hand.transform.position = new Vector3(5, 0, 0);
+            card.transform.SetParent(hand.transform, false);
+            TweenPosition.Begin(card, new Vector3(0, 4, 0), 1f, null, true);
+            Assert.Equal(Vector3.zero, card.transform.localPosition);
+            Player.Run(21);
+            Assert.Equal(new Vector3(5, 4, 0), card.transform.position);
         }
 
         [Fact]
@@ -98,7 +106,10 @@ namespace ChaoShen.Tests
             Play.NewSave();
             GameObject mask = Play.Find("Canvas/uilayer_1/GlobalTopPanel");
             mask.AddComponent<NoDrawingRayCast>();
-            mask.AddComponent<clickOver>();
+            clickOver over = mask.AddComponent<clickOver>();
+            over.isDrag = 2;
+            Play.Do("click Canvas/uilayer_1/GlobalTopPanel");
+            over.isDrag = -1;
             clickOver.canClickName = "Guide";
             Play.Do("click Canvas/uilayer_1/GlobalTopPanel");
             Assert.False(clickOver.canClick);
@@ -128,6 +139,7 @@ namespace ChaoShen.Tests
             List<string> seen = new List<string>();
             EventController<GameEventEnum>.instance.AddEvent<waitArg>(GameEventEnum.openUINetWork, a => seen.Add("open " + a.linkStr + " " + a.str));
             EventController<GameEventEnum>.instance.AddEvent<waitArg>(GameEventEnum.closeUINetWork, a => seen.Add("close " + a.linkStr + " " + a.str));
+            EventController<GameEventEnum>.instance.AddEvent(GameEventEnum.closeUINetWork, () => seen.Add("closed"));
             wifiCheck check = Singleton<Game>.Instance.wifiCheck;
             try
             {
@@ -138,7 +150,14 @@ namespace ChaoShen.Tests
                 check.Update();
             }
             finally { Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
-            Assert.Equal(new[] { "open waitNetWork find", "close waitNetWork " }, seen);
+            Assert.Equal(new[] { "open waitNetWork find", "close waitNetWork ", "closed" }, seen);
+        }
+
+        [Fact]
+        public void AndroidCallByNameAloneFindsTheActivity()
+        {
+            Play.NewSave();
+            Assert.Null(androidTools.CallAndroid<string>("getPackageName"));
         }
     }
 }
