@@ -28,7 +28,7 @@ public static class Saver {
     }
     private static void setMusicBg(bool result)
     {
-        if (m_MusicBg != result)
+        if (getMusicBg() != result)
         {
             ES3.Save<bool>("S_BGMusic", result);
         }
@@ -60,7 +60,7 @@ public static class Saver {
     }
     private static void setMusicEffect(bool result)
     {
-        if (m_MusicEffect != result)
+        if (getMusicEffect() != result)
         {
             ES3.Save<bool>("S_EffectMusic", result);
         }
@@ -118,11 +118,11 @@ public static class Saver {
     /// </summary>
     /// <param name="id">发现英雄的英雄id</param>
     /// <param name="upValueDic">属性值字典，有值则覆盖发现英雄的值，属性值不能超过最高档</param>
-    public static void initHero(int id, Dictionary<int, int> upValueDic = null)
+    public static heroArg initHero(int id, Dictionary<int, int> upValueDic = null)
     {
         var heroDic = Game.Instance.CsvDataCached.GetCsvFileDatas<heroInfo>();
-        var heroInfo = heroDic.FirstOrDefault(hero => hero.Value.pos == id);
-        initHero(heroInfo.Value, upValueDic);
+        var heroInfo = heroDic.FirstOrDefault(hero => hero.Value.id == id);
+        return initHero(heroInfo.Value, upValueDic);
     }
 
     /// <summary>
@@ -149,10 +149,10 @@ public static class Saver {
                 len = 2;
             }
 
-            int index = UnityEngine.Random.Range(1, nameTable.Count);
+            int index = UnityEngine.Random.Range(1, nameTable.Count + 1);
             maybeHero.heroName = nameTable[index].firstName;
             for (int i = 0; i < len; i++) {
-                int indexCounte = UnityEngine.Random.Range(1, nameTable.Count);
+                int indexCounte = UnityEngine.Random.Range(1, nameTable.Count + 1);
                 maybeHero.heroName += nameTable[indexCounte].lastName;
             }
         } else {
@@ -344,9 +344,10 @@ public static class Saver {
                 conArg.fetters.Add(fettersHero);
             }
         }
-        conArg.fettersDes = new string[heroTable[hero.id].m_fetters.Length];
+        int[] fetterIds = heroTable[hero.id].m_fetters.Where(fettersTable.ContainsKey).ToArray();
+        conArg.fettersDes = new string[fetterIds.Length];
         for (int i = 0; i < conArg.fettersDes.Length; i++) {
-            conArg.fettersDes[i] = fettersTable[heroTable[hero.id].m_fetters[i]].des;
+            conArg.fettersDes[i] = fettersTable[fetterIds[i]].des;
         }
         return conArg;
     }
@@ -416,7 +417,7 @@ public static class Saver {
         //升级属性
         List<int> attrs = new List<int>(rise.des.attribute.Keys);
 
-        while (difference > 0) {
+        while (difference > 0 && attrs.Any(a => growTable.ContainsKey(rise.des.attribute[a].id + 1))) {
             int attr = UnityEngine.Random.Range(attrs[0], attrs[attrs.Count - 1] + 1);
             int id = rise.des.attribute[attr].id + 1;
             if (growTable.ContainsKey(id)) {

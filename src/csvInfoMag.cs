@@ -68,7 +68,7 @@ public class AiTableConfg : BaseInstance<AiTableConfg>
     }
     public int Economic_(int Economic)
     {
-        int level = 0;
+        int level = npcDatas.Count;
         Economic -= 300;
         for (int i = 0; i < npcDatas.Count; i++)
         {
@@ -170,7 +170,7 @@ public class CombatNumerical : BaseInstance<CombatNumerical>
         theMainNumericalConfgs = new List<CombatNumericalData>();
         foreach (var item in TheMainData)
         {
-            if (string.IsNullOrEmpty(item[0]))
+            if (!string.IsNullOrEmpty(item[0]))
             {
                 CombatNumericalData combatNumericalData = new CombatNumericalData();
                 combatNumericalData.Pos = item[0];
@@ -179,6 +179,7 @@ public class CombatNumerical : BaseInstance<CombatNumerical>
                 combatNumericalData.Consciousness = float.Parse(item[3]);
                 combatNumericalData.Development = float.Parse(item[4]);
                 combatNumericalData.Judge = float.Parse(item[5]);
+                theMainNumericalConfgs.Add(combatNumericalData);
             }
         }
     }

@@ -232,6 +232,15 @@ namespace ChaoShen.Tests
             ahead.OnStart();
             Assert.Equal(TaskStatus.Success, ahead.OnUpdate());
             Assert.Equal("B_1_1", ahead.professionalsharedTransform.Value.name);
+
+            // an economy that pays every level's cost reaches the highest level
+            Var<SharedInt>("R_Mid", "Economic").Value = 25000;
+            BehaviorTree next = Play.Find("Soldiers/PlayerSoldiers/B_1_1").GetComponent<BehaviorTree>();
+            next.tasks.Add(new SoldierDeath { sharedCamp = Side(Camp.Blue), sharedProfessional = Road(Professional.OnTheRoad), sharedTransformList = new SharedTransformList { Value = new List<Transform> { Play.Find("R_Mid").transform } } });
+            next.EnableBehavior();
+            Player.Run(1);
+            Assert.Equal(25300, Var<SharedInt>("R_Mid", "Economic").Value);
+            Assert.Equal(20, Var<SharedInt>("R_Mid", "ThisLevel").Value);
         }
 
         [Fact]

@@ -107,6 +107,12 @@ namespace ChaoShen.Tests
 
             Play.Restart();
             Assert.Equal(first.oneIndex, Saver.orderHero);
+
+            // a fetter missing from the fetters table is left out, and the descriptions follow the fetters shown
+            Table<heroInfo>(1).fetters = "3_1";
+            Play.Do("click " + Menu + "Player");
+            Play.Do("click " + Hero + "Scroll/Content/0");
+            Assert.Equal(Table<fettersInfo>(1).des, Text(Des + "Fetter/Des"));
         }
 
         [Fact]
@@ -267,6 +273,9 @@ namespace ChaoShen.Tests
             Play.Do("click " + Astro + "Mask");
             Assert.False(Play.Shown(Astro + "Body"));
             Assert.Equal(found.heroName, Text(Des + "Name"));
+            heroArg byId = Saver.initHero(6); // a hero found by its id
+            Assert.Equal(6, byId.id);
+            Assert.Equal("风行", byId.heroName);
             int cost = Saver.getHeroDesData(found).reduce[0].count;
             Assert.Equal(cost.ToString(), Text(Des + "Sign/Cost"));
             Assert.False(Play.Shown(Des + "Fire"));
