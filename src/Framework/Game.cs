@@ -1,5 +1,6 @@
 using Csv;
 using UnityEngine;
+using UnityEngine.AddressableAssets;
 
 /// <summary>
 /// 全局服务
@@ -12,7 +13,7 @@ public class Game : Singleton<Game>
     public TimeThread TimeThread { get; set; }
 
     /// <summary>置灰材质</summary>
-    public Material grepMat { get; set; } = new Material { name = "grey" };
+    public Material grepMat { get; set; } = Addressables.LoadAssetAsync<Material>("Atlas/Style/grey.mat").WaitForCompletion();
 }
 
 /// <summary>
