@@ -241,6 +241,7 @@ public class ActionPlan : BaseInstance<ActionPlan>
                         }
                     }
                 }
+                IsOk = true;
                 break;
         }
 

@@ -6,6 +6,7 @@ using BehaviorDesigner.Runtime;
 public class DetermineTheFront : Conditional
 {
     public SharedTransform professionalsharedTransform;
+    public SharedTransform sharedTransform;
     SharedTransformList sharedTransformList;
     Professional professional;
     Camp camp;
@@ -49,13 +50,13 @@ public class DetermineTheFront : Conditional
                 }
                 break;
             case Professional.AWild:
-                break;
+                return TaskStatus.Failure;
             case Professional.Auxiliary:
-                break;
+                return TaskStatus.Failure;
         }
         if(sharedTransformList.Value.Count>0)
         {
-            professionalsharedTransform.Value = sharedTransformList.Value[0];
+            sharedTransform.Value = sharedTransformList.Value[0];
             return TaskStatus.Success;
         }
         return TaskStatus.Failure;

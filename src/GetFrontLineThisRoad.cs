@@ -44,9 +44,9 @@ public class GetFrontLineThisRoad : Conditional
                 }
                 break;
             case Professional.AWild:
-                break;
+                return TaskStatus.Failure;
             case Professional.Auxiliary:
-                break;
+                return TaskStatus.Failure;
         }
         if (sharedTransformList.Value.Count >0)
         {

@@ -11,11 +11,11 @@ public class GetOtherTeamHeroInTower : Conditional
     public SharedTransform sharedTransform;
     public override void OnStart()
     {
-        sharedTransform = null;
+        sharedTransform.Value = null;
     }
     public override TaskStatus OnUpdate()
     {
-        sharedTransform = BaseMonoInstance<AllBuildDataMag>.Instance.AHeroToTheLine(sharedCamp.Value, sharedProfessional.Value);
+        sharedTransform.Value = BaseMonoInstance<AllBuildDataMag>.Instance.AHeroToTheLine(sharedCamp.Value, sharedProfessional.Value);
         SharedBool _SharedBool = sharedTransform.Value.GetComponent<BehaviorTree>().GetVariable("OutOfTheTowerAtTheFront") as SharedBool;
         if (_SharedBool.Value)
         {           

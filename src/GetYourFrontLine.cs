@@ -6,12 +6,13 @@ using UnityEngine;
 [TaskCategory("AStartMovement/条件")]
 public class GetYourFrontLine : Conditional
 {
+    public SharedCamp sharedCamp;
     SharedTransformList sharedTransformList;
     public SharedTransform sharedTransform;
     public override TaskStatus OnUpdate()
     {
         sharedTransformList = GlobalVariables.Instance.GetVariable("B_On_LineOut") as SharedTransformList;
-        if (sharedTransformList.Value.Count > 0)
+        if (sharedCamp.Value == Camp.Blue && sharedTransformList.Value.Count > 0)
         {
             sharedTransform.Value =sharedTransformList.Value[0];
             return TaskStatus.Success;
@@ -19,7 +20,7 @@ public class GetYourFrontLine : Conditional
         else
         {
             sharedTransformList = GlobalVariables.Instance.GetVariable("R_On_LineOut") as SharedTransformList;
-            if (sharedTransformList.Value.Count >0)
+            if (sharedCamp.Value == Camp.Red && sharedTransformList.Value.Count >0)
             {
                 sharedTransform.Value = sharedTransformList.Value[0];
                 return TaskStatus.Success;
@@ -27,7 +28,7 @@ public class GetYourFrontLine : Conditional
             else
             {
                 sharedTransformList = GlobalVariables.Instance.GetVariable("B_Down_LineOut") as SharedTransformList;
-                if (sharedTransformList.Value.Count > 0)
+                if (sharedCamp.Value == Camp.Blue && sharedTransformList.Value.Count > 0)
                 {
                     sharedTransform.Value = sharedTransformList.Value[0];
                     return TaskStatus.Success;
@@ -35,7 +36,7 @@ public class GetYourFrontLine : Conditional
                 else
                 {
                     sharedTransformList = GlobalVariables.Instance.GetVariable("R_Down_LineOut") as SharedTransformList;
-                    if (sharedTransformList.Value.Count > 0)
+                    if (sharedCamp.Value == Camp.Red && sharedTransformList.Value.Count > 0)
                     {
                         sharedTransform.Value = sharedTransformList.Value[0];
                         return TaskStatus.Success;
@@ -43,7 +44,7 @@ public class GetYourFrontLine : Conditional
                     else
                     {
                         sharedTransformList = GlobalVariables.Instance.GetVariable("B_Mid_LineOut") as SharedTransformList;
-                        if (sharedTransformList.Value.Count > 0)
+                        if (sharedCamp.Value == Camp.Blue && sharedTransformList.Value.Count > 0)
                         {
                             sharedTransform.Value = sharedTransformList.Value[0];
                             return TaskStatus.Success;
@@ -51,7 +52,7 @@ public class GetYourFrontLine : Conditional
                         else
                         {
                             sharedTransformList = GlobalVariables.Instance.GetVariable("R_Mid_LineOut") as SharedTransformList;
-                            if (sharedTransformList.Value.Count > 0)
+                            if (sharedCamp.Value == Camp.Red && sharedTransformList.Value.Count > 0)
                             {
                                 sharedTransform.Value = sharedTransformList.Value[0];
                                 return TaskStatus.Success;

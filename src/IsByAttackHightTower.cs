@@ -24,7 +24,7 @@ public class IsByAttackHightTower : Conditional
         sharedTransformList = BaseMonoInstance<AllBuildDataMag>.Instance.GetHighTower(TheCamp.Value, TheProfessional.Value).GetVariable("CollidedGameObject") as SharedTransformList;
         if (sharedTransformList.Value.Count>0)
         {
-            sharedTransform =(SharedTransform)sharedTransformList.Value[0];
+            sharedTransform.Value = sharedTransformList.Value[0];
             return TaskStatus.Success;
         }
         else

@@ -147,7 +147,7 @@ namespace ChaoShen.Tests
             Assert.Equal(TaskStatus.Success, weakest.OnUpdate());
             Assert.Equal("R_Mid", bound.Value.name);
 
-            var opponent = new GetOtherTeamHeroInTower { sharedCamp = Side(Camp.Blue), sharedProfessional = Road(Professional.OnTheRoad) };
+            var opponent = new GetOtherTeamHeroInTower { sharedCamp = Side(Camp.Blue), sharedProfessional = Road(Professional.OnTheRoad), sharedTransform = new SharedTransform() };
             opponent.OnStart();
             Assert.Equal(TaskStatus.Failure, opponent.OnUpdate());
             Assert.Equal("R_Top", opponent.sharedTransform.Value.name);
@@ -169,12 +169,14 @@ namespace ChaoShen.Tests
             dragon.OnUpdate();
             Assert.Equal("Dragon", dragon.sharedTransform.Value.name);
 
-            var high = new IsByAttackHightTower { TheCamp = Side(Camp.Blue), TheProfessional = Road(Professional.OnTheRoad) };
+            var high = new IsByAttackHightTower { TheCamp = Side(Camp.Blue), TheProfessional = Road(Professional.OnTheRoad), sharedTransform = new SharedTransform() };
+            SharedTransform attacker = high.sharedTransform;
             Assert.Equal(TaskStatus.Failure, high.OnUpdate());
             Var<SharedTransformList>("B_On_3", "CollidedGameObject").Value.Add(Play.Find("R_Top").transform);
             Assert.Equal(TaskStatus.Failure, high.OnUpdate());
             Var<SharedTransformList>("B_On_1", "CollidedGameObject").Value.Add(Play.Find("R_Top").transform);
             Assert.Equal(TaskStatus.Success, high.OnUpdate());
+            Assert.Equal("R_Top", attacker.Value.name);
 
             var low = new HPLow { BaseBloodNum = new SharedFloat { Value = 100 }, BloodNum = new SharedFloat { Value = 30 }, warningBlood = 0.3f };
             Assert.Equal(TaskStatus.Success, low.OnUpdate()); // a unit at its warning blood turns back
@@ -228,10 +230,26 @@ namespace ChaoShen.Tests
             var line = new GetFrontLineThisRoad { sharedCamp = Side(Camp.Blue), sharedProfessional = Road(Professional.OnTheRoad), sharedTransform = new SharedTransform() };
             Assert.Equal(TaskStatus.Success, line.OnUpdate());
             Assert.Equal("B_1_1", line.sharedTransform.Value.name);
-            var ahead = new DetermineTheFront { professionalsharedTransform = Play.Find("B_Top").transform };
-            ahead.OnStart();
-            Assert.Equal(TaskStatus.Success, ahead.OnUpdate());
-            Assert.Equal("B_1_1", ahead.professionalsharedTransform.Value.name);
+            line.sharedProfessional.Value = Professional.Auxiliary; // a support or a jungler has no lane of its own
+            Assert.Equal(TaskStatus.Failure, line.OnUpdate());
+            Assert.Equal(TaskStatus.Failure, new GetFrontLineThisRoad { sharedCamp = Side(Camp.Red), sharedProfessional = Road(Professional.AWild), sharedTransform = new SharedTransform() }.OnUpdate());
+            var ahead = new DetermineTheFront { professionalsharedTransform = Play.Find("B_Top").transform, sharedTransform = new SharedTransform() };
+            for (int i = 0; i < 2; i++)
+            {
+                ahead.OnStart();
+                Assert.Equal(TaskStatus.Success, ahead.OnUpdate());
+                Assert.Equal("B_1_1", ahead.sharedTransform.Value.name);
+                Assert.Equal("B_Top", ahead.professionalsharedTransform.Value.name);
+            }
+            var jungle = new DetermineTheFront { professionalsharedTransform = Hero("B_Jungle", Camp.Blue, Professional.AWild, 500, 0).transform, sharedTransform = new SharedTransform() };
+            jungle.OnStart();
+            Assert.Equal(TaskStatus.Failure, jungle.OnUpdate());
+
+            field.HaseCanAttackSoldier(Camp.Red, Professional.OnTheRoad);
+            field.HaseCanAttackSoldier(Camp.Red, Professional.UnderTheRoad);
+            var ours = new GetYourFrontLine { sharedCamp = Side(Camp.Red), sharedTransform = new SharedTransform() };
+            Assert.Equal(TaskStatus.Success, ours.OnUpdate());
+            Assert.Equal("R_2_0", ours.sharedTransform.Value.name);
 
             // an economy that pays every level's cost reaches the highest level
             Var<SharedInt>("R_Mid", "Economic").Value = 25000;
