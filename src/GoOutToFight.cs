@@ -178,7 +178,7 @@ public class GoOutToFight : BaseUIForm
 
     private void TrainingInitialization()
     {
-        if (Candidate._dataCount > 0)
+        if (Candidate._dataCount == Saver.heroData.Count)
         {
             Candidate.UpdateItem();
         }
@@ -259,6 +259,8 @@ public class GoOutToFight : BaseUIForm
         else
         {
             heroFetter.ClearGam();
+            heroFetter.gameObject.SetActive(false);
+            Nojiban.SetActive(true);
         }
 
         TrainingInitialization();

@@ -67,6 +67,7 @@ public class PlayerItemCandidade : ItemBase, IBeginDragHandler, IDragHandler, IE
         }
 
         AsyncOperationHandle<Sprite> obj = await UIHelper.loadT<Sprite>(heroDes.heroPic);
+        if (arg != heroarg) return;
         IconBg.sprite = Img4.sprite = obj.Result;
 
         cornerText.text = heroDes.simpleRoad;

@@ -79,7 +79,9 @@ public class ReadyFightPlayerItem : MonoBehaviour
     }
     public async void Init()
     {
+        heroArg arg = heroDesArg_;
         AsyncOperationHandle<Sprite> obj = await UIHelper.loadT<Sprite>(heroDesArg_.heroPic);
+        if (arg != heroDesArg_) return;
 
         CaptainIcon.SetActive(heroDes.isOrder);
         TheStarIcon.SetActive(heroDes.isStar);

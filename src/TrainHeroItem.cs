@@ -60,6 +60,7 @@ public class TrainHeroItem : ItemBase
         CaptainIcon.SetActive(heroDes.isOrder);
         star.SetActive(heroDes.isStar);
         AsyncOperationHandle< Sprite > obj = await UIHelper.loadT<Sprite>(heroDes.heroPic);
+        if (arg != heroarg) return;
         button.image.sprite = obj.Result;
         text_.text = heroDes.simpleRoad;
     }

@@ -161,6 +161,7 @@ public class TrainingPanel : BaseUIForm
 
     heroArg heroarg;
     int clickNum;
+    System.Action<int, heroArg, Sprite> heroClick;
     private void Awake()
     {
         CurrentUIType.UIForms_Type = UIFormType.PopUp;
@@ -266,7 +267,7 @@ public class TrainingPanel : BaseUIForm
         UpgradePanel.SetActive(false);
         TrainingBg.SetActive(true);
         UpgradePanel.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -HightNum);
-        Messenger.AddListener<int, heroArg, Sprite>("TrainingHeroClick", delegate (int num, heroArg hrro, Sprite sprite)
+        Messenger.AddListener<int, heroArg, Sprite>("TrainingHeroClick", heroClick = delegate (int num, heroArg hrro, Sprite sprite)
         {
             switch (num)
             {
@@ -311,9 +312,7 @@ public class TrainingPanel : BaseUIForm
     {
         base.Hiding();
         GameTimer.Instance.UnRegister("TimeSecond");
-        Messenger.RemoveListener<int, heroArg, Sprite>("TrainingHeroClick", delegate (int num, heroArg hrro, Sprite sprite)
-        {
-        });
+        Messenger.RemoveListener<int, heroArg, Sprite>("TrainingHeroClick", heroClick);
     }
 
     void UpdateScroll()
@@ -326,7 +325,7 @@ public class TrainingPanel : BaseUIForm
         if (Saver.heroData.Count > scrollContent._dataCount) scrollContent.AddItem(Saver.heroData.Count);
         else if (Saver.heroData.Count < scrollContent._dataCount)
         {
-            for (int i = 0; i < Saver.heroData.Count - scrollContent._dataCount; i++)
+            for (int i = scrollContent._dataCount - Saver.heroData.Count; i > 0; i--)
             {
                 scrollContent.DelItem(scrollContent._dataCount - 1);
             }

@@ -105,7 +105,7 @@ public class UIAstrology : BaseUIForm
         animator.gameObject.SetActive(false);
         var textDic = Game.Instance.CsvDataCached.GetCsvFileDatas<recruitLineInfo>();
         List<int> keys = new List<int>(textDic.Keys);
-        if (keys.Contains(lastTextId)) keys.Remove(lastTextId);//防止连续出现同一个
+        if (keys.Count > 1 && keys.Contains(lastTextId)) keys.Remove(lastTextId);//防止连续出现同一个
         int nextTextId = keys[UnityEngine.Random.Range(0, keys.Count)];//获取随机一个id
         lastTextId = nextTextId;
         animatorText.text = textDic[nextTextId].line;

@@ -47,6 +47,7 @@ public class UIHero : BaseUIForm
         base.Hiding();
         scroll.clearObj();
         SingleInstance<EventController<GameEventEnum>>.instance.RemoveEvent<int>(GameEventEnum.HeroToggle, SelectTogCallBack);
+        SingleInstance<EventController<GameEventEnum>>.instance.RemoveEvent(GameEventEnum.ReInitHeroUI, reInitCallBack);
     }
 
     void reInitCallBack()

@@ -247,6 +247,7 @@ public class UIHeroDes : BaseUIForm
                 {
 
                 });
+                aaa++;
             }
         }
 

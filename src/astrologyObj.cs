@@ -231,6 +231,12 @@ public class astrologyObj : MonoBehaviour {
 		}
 	}
 
+	//销毁时注销回调
+	private void OnDestroy(){
+		EventController<GameEventEnum>.instance.RemoveEvent<AstrologyToggle>(GameEventEnum.AstrologyToggle,toggleCallBack);
+		EventController<GameEventEnum>.instance.RemoveEvent<searchArg>(GameEventEnum.AstrologyEndTime,endTimeCallBack);
+	}
+
 	//搜寻倒计时结束回调
 	private void endTimeCallBack(searchArg arg){
 		if(arg.index == info.id){

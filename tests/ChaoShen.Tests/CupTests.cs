@@ -112,6 +112,10 @@ namespace ChaoShen.Tests
             Play.Do("click " + Lineup + "Button/BackButton");
             Assert.False(Play.Shown("Canvas/uilayer_1/GoOutToFight"));
             Assert.True(Play.Shown("Canvas/uilayer_1/PromotePanel_"));
+
+            Saver.fireHero(Saver.heroData[5], new reduceArg[0]); // a released hero leaves the candidates
+            Play.Do("click " + Bracket + "DownButton/Button2");
+            Assert.Equal(5, Play.Find(Cell).transform.childCount);
         }
     
         [Fact]

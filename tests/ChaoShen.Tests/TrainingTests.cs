@@ -61,6 +61,12 @@ namespace ChaoShen.Tests
             Assert.Equal(0, Saver.heroData[1].testState);
             Assert.Equal(50, Saver.getMat(materKind.coin).count);
             Assert.Equal("开始训练", Text(Panel + "TrainingBg/ItemBg_2/Click/Text"));
+
+            Play.Do("click " + Panel + "Bg/ReturnBtn"); // a released hero leaves the list
+            Saver.fireHero(Saver.heroData[5], new reduceArg[0]);
+            Play.Do("click Canvas/uilayer_1/ChaoShenMain/DownPanel/Train");
+            Play.Do("click " + Panel + "TrainingBg/ItemBg_2/Click");
+            Assert.Equal(5, Play.Find(Picker).transform.childCount);
         }
 
         [Fact]
