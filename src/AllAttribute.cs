@@ -292,7 +292,7 @@ public class AllAttribute : MonoBehaviour
         {
             statusType = currentStatusType;
         }
-        xuetiao.SetActive(true);
+        xuetiao.SetActive(BloodNum > 0);
         SetBloodSliderAndText();
     }
 
@@ -431,6 +431,7 @@ public class AllAttribute : MonoBehaviour
 
 
         }
+        ISIs = true;//本次击杀已播报
 
         if (!ISIs)
         {
@@ -813,14 +814,14 @@ public class AllAttribute : MonoBehaviour
     {
         speed *= 10;
         AttackInterval /= 10;
-        AlreadyTine *= (AlreadyTine / TimeNum);
+        AlreadyTine = BaseMonoInstance<AllBuildMag>.Instance.TimeNum - (BaseMonoInstance<AllBuildMag>.Instance.TimeNum - AlreadyTine) / 10;
         TimeNum /= 10;
     }
     public void SlowDown()
     {
         speed /= 10;
         AttackInterval *= 10;
-        AlreadyTine /= (AlreadyTine / TimeNum);
+        AlreadyTine = BaseMonoInstance<AllBuildMag>.Instance.TimeNum - (BaseMonoInstance<AllBuildMag>.Instance.TimeNum - AlreadyTine) * 10;
         TimeNum *= 10;
     }
 

@@ -80,9 +80,9 @@ public  class AllBuildDataMag : BaseMonoInstance<AllBuildDataMag>
         public  Transform GetTheTransformsBfoe(int index)
     {
         Transform transform;
-        if (TheTransformsblue.Count > index - 1)
+        if (TheTransformsblue.Count > index)
         {
-            transform = TheTransformsblue[0];
+            transform = TheTransformsblue[index];
             TheTransformsblue.Remove(transform);
             return transform;
         }
@@ -106,9 +106,9 @@ public  class AllBuildDataMag : BaseMonoInstance<AllBuildDataMag>
     public  Transform GetTheTransformsSecond(int index)
     {
         Transform transform;
-        if (TheTransformsred.Count > index - 1)
+        if (TheTransformsred.Count > index)
         {
-            transform = TheTransformsred[0];
+            transform = TheTransformsred[index];
             TheTransformsred.Remove(transform);
             return transform;
         }

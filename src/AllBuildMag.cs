@@ -1012,6 +1012,7 @@ public class AllBuildMag : BaseMonoInstance<AllBuildMag>
             else
             {
                 Builds = AttackNumMin < Builds_.BloodNum ? Builds : Builds_;
+                AttackNumMin = Builds.BloodNum;
             }
 
         }

@@ -44,12 +44,12 @@ public class BehaviorLogicBase : PublicAttribute
     public void SetStatus(StatusType type)
     {
         //退出之前状态
-        if (currentStatus != null)
+        if (currentStatus != null && type != currentStatusType)
         {
             currentStatus.OnExit(this);
         }
         //如果 type与当前状态 一致，则跳出方法
-        if (type == currentStatusType)
+        if (type == currentStatusType && currentStatus != null)
         {
             return;
         }

@@ -129,7 +129,7 @@ public class Enemy_Mag : AllAttribute
             if (allAttribute.professional_ == professional_)
             {
                 DisplacementOfTheTarget = allAttribute;
-                allAttributes = allAttribute.allAttributes;
+                allAttributes = new System.Collections.Generic.List<AllAttribute>(allAttribute.allAttributes);
                 this.SetStatus(Status.Walk);
             }
         }

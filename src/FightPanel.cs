@@ -212,7 +212,7 @@ public class FightPanel : BaseUIForm
     {
       BigEvent.gameObject.SetActive(true);
       BigEventText.text = strr;
-      WinAnimator.Play("FeatureAn");
+      BigEvent.Play("FeatureAn");
       DOTween.Sequence().InsertCallback(2f, () =>
       {
         BigEvent.gameObject.SetActive(false);

@@ -109,7 +109,7 @@ public class GameMapInit : MonoBehaviour
             {
                 JIange = BaseInstance<AiTableConfg>.Instance.DataByIndex(27); 
                 LastTime = dangqian1shijian;
-                StartCoroutine(BaseMonoInstance<GameObjectPool>.Instance.GetWithPools());
+                BaseMonoInstance<GameObjectPool>.Instance.StartCoroutine(BaseMonoInstance<GameObjectPool>.Instance.GetWithPools());
             }
         }
     }

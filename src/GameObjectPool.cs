@@ -39,7 +39,7 @@ public class GameObjectPool : BaseMonoInstance<GameObjectPool>
 
 		Messenger.AddListener("GameOverAi", () =>
 		{
-			StopCoroutine(GetWithPools());
+			StopAllCoroutines();
 			var BlueParentcount = BlueParent.childCount;
 			for (int i = 0; i < BlueParentcount; i++)
 			{

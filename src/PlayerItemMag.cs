@@ -97,6 +97,6 @@ public class PlayerItemMag : MonoBehaviour
     }
     private void hu(BehaviorTree behaviorTree)
     {
-        LevelText1.text = "" + (int)behaviorTree.GetVariable("ThisLevel").GetValue();
+        LevelText1.text = "Lv:" + (int)behaviorTree.GetVariable("ThisLevel").GetValue();
     }
 }

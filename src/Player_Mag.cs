@@ -123,7 +123,7 @@ public class Player_Mag : AllAttribute
 			if (allAttribute.professional_ == professional_)
 			{
 				DisplacementOfTheTarget = allAttribute;
-				allAttributes = allAttribute.allAttributes;
+				allAttributes = new System.Collections.Generic.List<AllAttribute>(allAttribute.allAttributes);
 				SetStatus(Status.Walk);
 			}
 		}

@@ -9,7 +9,7 @@ public class Player_Spawn : IStatusGame
         character.mTran.localPosition = Vector3.zero;
 		character.IsRunning = false;
 		character.SetStatus(Status.Idle);
-		character.BloodNum = character.BloodNumAlready = (ks.Core.LargeValue)1000;
+		character.BloodNum = character.BloodNumAlready;
 		character.xuetiao.SetActive(false);
 	}
 

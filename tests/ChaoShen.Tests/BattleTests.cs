@@ -102,6 +102,7 @@ namespace ChaoShen.Tests
             Messenger.AddListener<camp>("TowerDestroyed", c => heard.Add("TowerDestroyed " + c));
             Messenger.AddListener<bool>("GameOverresults", w => heard.Add("GameOverresults " + w));
             Messenger.AddListener("GameOverAi", () => heard.Add("GameOverAi"));
+            Messenger.AddListener<int, string>("BoBO", (i, s) => heard.Add("BoBO " + s));
             map.GetComponent<GameMapInit>().Init();
             Player.Run(1);
         }
@@ -187,8 +188,12 @@ namespace ChaoShen.Tests
             dead.outOfTheTowerAtTheFront = OutOfTheTowerAtTheFront.isOutTower;
             Assert.False(GameObjectPool.Instance.IsHavePawnLine(dead.thisCamp, Professional.OnTheRoad, out _)); // off its lane's list
 
+            int onTheMap = blue.childCount + red.childCount;
+            RunUntil(() => blue.childCount + red.childCount > onTheMap); // the next wave's first two
             Messenger.Broadcast("GameOverAi");
             Assert.Equal(0, blue.childCount + red.childCount);
+            Player.Run(30);
+            Assert.Equal(0, blue.childCount + red.childCount); // the wave stops with the match
             Assert.True(map.transform.Find("SoldierManager/PlayerObjectPool").childCount >= 3);
         }
 
@@ -196,6 +201,7 @@ namespace ChaoShen.Tests
         public void HeroKill_PaysTheKiller_CountsInHeroInformation_AndTheDeadHeroRespawns()
         {
             NewMatch();
+            Assert.Equal(600 * 4, blueTop.BloodNumAlready.Value); // the table's blood times the level's coefficient
             Player.Run(100);
             int money = blueTop.heroInformation.MoneyNum, wildMoney = blueWild.heroInformation.MoneyNum;
             redTop.BloodNum = 100;
@@ -207,6 +213,7 @@ namespace ChaoShen.Tests
             Assert.Equal(0, redTop.BloodNum.Value);
             Assert.Equal(1, redTop.heroInformation.DeathNum);
             Assert.Equal(1, blueTop.heroInformation.KillNum);
+            Assert.Equal(new[] { "BoBO 我方首杀 拿下一血" }, heard.Where(h => h.StartsWith("BoBO"))); // told once
             Assert.True(blueTop.heroInformation.MoneyNum >= money + redTop.Economic);
             Assert.True(blueWild.heroInformation.MoneyNum >= wildMoney + redTop.Economic / 2); // the assist
 
@@ -217,7 +224,7 @@ namespace ChaoShen.Tests
 
             Player.Run(30 * 20); // 150 s of match time
             Assert.NotEqual(Status.Death, redTop.currentStatusType);
-            Assert.Equal(1000, redTop.BloodNum.Value);
+            Assert.Equal(600, redTop.BloodNum.Value);
             Assert.True(redTop.GetComponent<Collider2D>().enabled);
         }
 
@@ -232,6 +239,20 @@ namespace ChaoShen.Tests
             Assert.Equal(level.AttackNum * 4, blueTop.AttackNum.Value);
             Assert.Equal(level.BloodNum * 4, blueTop.BloodNumAlready.Value);
             Assert.Equal(0, blueTop.TheCurrentEconomic);
+        }
+
+        [Fact]
+        public void FastForwardAndBack_ADeadCreepStillWaitsItsTime()
+        {
+            NewMatch();
+            wolf.BloodNum = 1;
+            Touch(blueWild, wolf, 0.8f);
+            RunUntil(() => wolf.currentStatusType == Status.Death);
+            float died = AllBuildMag.Instance.TimeNum;
+            map.GetComponent<GameMapInit>().ToSpeedUp(); // the speed button, pressed twice
+            map.GetComponent<GameMapInit>().ToSpeedUp();
+            RunUntil(() => wolf.currentStatusType != Status.Death);
+            Assert.InRange(AllBuildMag.Instance.TimeNum - died, 150, 151); // 150 s of match time, as without the speed-up
         }
 
         [Fact]
@@ -257,6 +278,7 @@ namespace ChaoShen.Tests
             Player.Run(20);
             Assert.Equal(Status.Death, redTower.currentStatusType);
             Assert.Equal("TowerDestroyed redCamp", heard.Last());
+            Assert.Contains(blueTop, redTop.allAttributes); // the defender keeps its target when the tower falls
             Assert.Equal("14", Play.Get<UnityEngine.UI.Text>("Canvas/uilayer_1/Fight/TopPanel/Theirs/Tower/Text").text);
             Assert.False(redTower.GetComponent<Collider2D>().enabled);
 

@@ -277,7 +277,7 @@ namespace ChaoShen.Tests
             Assert.Equal("0/0/0", row.GetComponentsInChildren<UnityEngine.UI.Text>()[0].text);
             Messenger.Broadcast<BehaviorTree>("ChangeSouce_Red_TheMiddle", hero);
             Assert.Equal("3/1/2", row.GetComponentsInChildren<UnityEngine.UI.Text>()[0].text);
-            Assert.Equal("4", row.GetComponentsInChildren<UnityEngine.UI.Text>()[1].text);
+            Assert.Equal("Lv:4", row.GetComponentsInChildren<UnityEngine.UI.Text>()[1].text);
         }
 
         [Fact]
