@@ -439,14 +439,14 @@ public class FightPanel : BaseUIForm
     ChangeValueSlider();
     
     //功能事件检测
-    if (Playermoney >= int.Parse(TacticalStandard[indexOfSkillTimePlayer]))
+    if (indexOfSkillTimePlayer < TacticalStandard.Length - 1 && Playermoney >= int.Parse(TacticalStandard[indexOfSkillTimePlayer]))
     {
       //生成事件
       indexOfSkillTimePlayer++;
       rougelikeBgMag.InitGame(int.Parse(TacticalStandard[indexOfSkillTimePlayer]));
     }
 
-    if (Enemymoney >= int.Parse(TacticalStandard[indexOfSkillTimeEnemy])) {
+    if (indexOfSkillTimeEnemy < TacticalStandard.Length && Enemymoney >= int.Parse(TacticalStandard[indexOfSkillTimeEnemy])) {
       indexOfSkillTimeEnemy++;
       BaseMonoInstance<AllBuildMag>.Instance.setEnemySkill();
     }
