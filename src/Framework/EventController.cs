@@ -19,8 +19,7 @@ namespace Utils
 
         private void Remove(TKey key, Delegate handler)
         {
-            if (!events.TryGetValue(key, out Delegate[] d) || d == null) return;
-            Delegate[] list = d;
+            if (!events.TryGetValue(key, out Delegate[] list) || list == null) return;
             for (int i = list.Length - 1; i >= 0; i--)
             {
                 if (list[i].Equals(handler))
