@@ -107,7 +107,7 @@ namespace DG.Tweening
         }
     }
 
-    public static class ShortcutExtensions
+    public static partial class ShortcutExtensions
     {
         public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration)
         {

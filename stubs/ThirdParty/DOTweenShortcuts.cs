@@ -10,7 +10,7 @@ namespace DG.Tweening
         public static void Kill(this Tween t, bool complete = false) { t?.KillTween(complete); }
     }
 
-    public static class TransformShortcuts
+    public static partial class ShortcutExtensions
     {
         public static Tween DOMoveY(this Transform target, float endValue, float duration)
         {
