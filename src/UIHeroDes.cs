@@ -135,13 +135,13 @@ public class UIHeroDes : BaseUIForm
             styleDes.text = heroDes.style.des;
         }
 
-        var temp = 0;
+        var attributeIndex = 0;
         foreach (var item in heroDes.attribute.Keys)
         {
-            attributeValue1[temp].text = value.baseValue[item].ToString();
-            attributeValue2[temp].text = value.devourValue[item].ToString();
-            attributeScore[temp].text = heroDes.attribute[item].growName;
-            temp++;
+            attributeValue1[attributeIndex].text = value.baseValue[item].ToString();
+            attributeValue2[attributeIndex].text = value.devourValue[item].ToString();
+            attributeScore[attributeIndex].text = heroDes.attribute[item].growName;
+            attributeIndex++;
         }
         for (int i = 0; i < beGoodObj.Length; i++)
         {
@@ -239,15 +239,15 @@ public class UIHeroDes : BaseUIForm
                 });
             }
 
-            int aaa = 0;
+            int attributeIndex = 0;
             foreach (var item in heroDes.attribute.Keys)
             {
-                attributeBtn[aaa].onClick.RemoveAllListeners();
-                attributeBtn[aaa].onClick.AddListener(() =>
+                attributeBtn[attributeIndex].onClick.RemoveAllListeners();
+                attributeBtn[attributeIndex].onClick.AddListener(() =>
                 {
 
                 });
-                aaa++;
+                attributeIndex++;
             }
         }
 
