@@ -251,15 +251,15 @@ public class UIHeroDes : BaseUIForm
             }
         }
 
-        var temp = 0;
+        var btnListIndex = 0;
         if (search == null)
         {
-            temp = 1;
+            btnListIndex = 1;
         }
 
         for (int i = 0; i < btnList.Count; i++)
         {
-            if (temp == i)
+            if (btnListIndex == i)
             {
                 for (int k = 0; k < btnList[i].btn.Length; k++)
                 {
@@ -277,7 +277,7 @@ public class UIHeroDes : BaseUIForm
         }
         btnList[0].btn[0].gameObject.SetActive(true);
 
-        if (temp == 0)
+        if (btnListIndex == 0)
         {
             btnList[0].btn[0].onClick.AddListener(() =>
             {
