@@ -996,14 +996,14 @@ public static class Saver {
         qualityKey = GameTools.getWishKey(allQualityDic);
         allQualityDic = null;
 
-        Dictionary<int, heroInfo> aaa = Game.Instance.CsvDataCached.GetCsvFileDatas<heroInfo>();
+        Dictionary<int, heroInfo> allHeroTable = Game.Instance.CsvDataCached.GetCsvFileDatas<heroInfo>();
         Dictionary<int, qualityInfo> qualityTable =
             Game.Instance.CsvDataCached.GetCsvFileDatas<qualityInfo>();
 
         Dictionary<int, heroInfo> heroTable = null;
         if (qualityTable.ContainsKey(qualityKey))
         {
-             heroTable = aaa.Where(hero => {
+             heroTable = allHeroTable.Where(hero => {
                 return hero.Value.pos == posKey && hero.Value.quality == qualityKey;
             }).ToDictionary((k)=> {
                 return k.Key;
@@ -1012,7 +1012,7 @@ public static class Saver {
             });
         } else
         {
-            heroTable = aaa.Where(hero => {
+            heroTable = allHeroTable.Where(hero => {
                 return hero.Value.pos == posKey;
             }).ToDictionary((k) => {
                 return k.Key;
