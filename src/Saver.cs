@@ -376,9 +376,8 @@ public static class Saver {
         Dictionary<int, scoreInfo> scoreTable = Game.Instance.CsvDataCached.GetCsvFileDatas<scoreInfo>();
 
         riseArg rise = new riseArg();
-        List<heroArg> heroDate = heroData;
         rise.hasNextLv = hero.heroScore < scoreTable[scoreTable.Count].score;
-        var consumeH = heroDate.FirstOrDefault(ma => ma.oneIndex != hero.oneIndex && ma.id == hero.id && rise.hasNextLv && getLv(ma.heroScore) == getLv(hero.heroScore));
+        var consumeH = heroData.FirstOrDefault(ma => ma.oneIndex != hero.oneIndex && ma.id == hero.id && rise.hasNextLv && getLv(ma.heroScore) == getLv(hero.heroScore));
         if (consumeH != null) {
             rise.canRise = true;
             rise.consumeHero = consumeH;
@@ -564,9 +563,7 @@ public static class Saver {
     }
 
     public static heroArg getOrderHeroArg() {
-        var heroDate = heroData;
-        var find = heroDate.FirstOrDefault(h => h.oneIndex == orderHero);
-        return find;
+        return heroData.FirstOrDefault(h => h.oneIndex == orderHero);
     }
 
     #endregion
