@@ -671,11 +671,11 @@ public static class Saver {
 
         if (isTrue && !result.allBool.Contains(false)) {
             int ii = 0;
-            foreach (var i in matArg.Keys) {
-                i.count -= countList[ii];
+            foreach (var mat in matArg.Keys) {
+                mat.count -= countList[ii];
 
-                if (matArg[i] == false) {
-                    m_material.Add(i);
+                if (matArg[mat] == false) {
+                    m_material.Add(mat);
                 }
                 ii++;
             }
