@@ -59,8 +59,7 @@ public class UIRise : BaseUIForm
         riseArg riseDes = Saver.boolRiseHero(arg);
         head.initHeroPic(riseDes.des.info, false, riseDes.des);
         head.setGrep(riseDes.canRise);
-        var temp = panelDes.First(f => f.canRise == riseDes.canRise);
-        textDes.text = temp.des;
+        textDes.text = panelDes.First(f => f.canRise == riseDes.canRise).des;
         heroDesArg des = Saver.getHeroDesData(arg);
         currQuality.text = riseDes.currRise.des;
         nextQuality.text = riseDes.nextRise.des;
