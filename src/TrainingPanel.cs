@@ -376,10 +376,10 @@ public class TrainingPanel : BaseUIForm
         clickNum = 0;
         int indx = 100 - heroarg.attributeUpTimeDic[DataMag.Instance.SetClickIndex + 1];
         reduceArg[] args = new reduceArg[2];
-        args[0] = BaseInstance<TrainingConfgMag>.Instance.GetDataByIndex((int)indx).cost[0];
-        args[1] = BaseInstance<TrainingConfgMag>.Instance.GetDataByIndex((int)indx).TheTrainingData[0];
+        args[0] = BaseInstance<TrainingConfgMag>.Instance.GetDataByIndex(indx).cost[0];
+        args[1] = BaseInstance<TrainingConfgMag>.Instance.GetDataByIndex(indx).TheTrainingData[0];
         if (Saver.reduce(args, true).isEnough)
-            Saver.startTest(heroarg, DataMag.Instance.SetClickIndex + 1, BaseInstance<TrainingConfgMag>.Instance.GetDataByIndex((int)indx).time);
+            Saver.startTest(heroarg, DataMag.Instance.SetClickIndex + 1, BaseInstance<TrainingConfgMag>.Instance.GetDataByIndex(indx).time);
 
         UpgradePanel.GetComponent<RectTransform>().DOAnchorPosY(-HightNum, 0.2f).OnComplete(() => { UpgradePanel.SetActive(false); });
 
