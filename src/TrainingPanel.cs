@@ -404,9 +404,6 @@ public class TrainingPanel : BaseUIForm
     {
         List<heroArg> texArgs = Saver.heroData;
         TrainingHeroing = new heroArg[5];
-        int pc = texArgs.Count;
-
-        if (texArgs.Count <= 5) pc = 5;
 
         for (int i = 0; i < texArgs.Count; i++)
         {
