@@ -402,15 +402,15 @@ public class TrainingPanel : BaseUIForm
     heroArg[] TrainingHeroing;
     void GetTrainingPlayer()
     {
-        List<heroArg> texArgs = Saver.heroData;
+        List<heroArg> heroes = Saver.heroData;
         TrainingHeroing = new heroArg[5];
 
-        for (int i = 0; i < texArgs.Count; i++)
+        for (int i = 0; i < heroes.Count; i++)
         {
-            heroTestDes tes = Saver.getTestDes(texArgs[i]);
+            heroTestDes tes = Saver.getTestDes(heroes[i]);
             if (tes.state != testState.noTest)
             {
-                TrainingHeroing[tes.testAttrId - 1] = texArgs[i];
+                TrainingHeroing[tes.testAttrId - 1] = heroes[i];
             }
         }
 
