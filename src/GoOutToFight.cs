@@ -119,26 +119,26 @@ public class GoOutToFight : BaseUIForm
         //一键替换
         AKeyToReplaceBtn.onClick.AddListener(() =>
         {
-            List<heroDesArg> cas = new List<heroDesArg>();
+            List<heroDesArg> chosen = new List<heroDesArg>();
             BaseInstance<DataMag>.Instance.SetLIstIdArray(null);
             //取出队员数据
-            List<heroArg> dae = Saver.heroData;
+            List<heroArg> heroes = Saver.heroData;
             List<int> LisId = new List<int>(); ;
-            for (int i = 0; i < dae.Count; i++)
+            for (int i = 0; i < heroes.Count; i++)
             {
-                heroDesArg heroDesArgVr = Saver.getHeroDesData(dae[i]);
+                heroDesArg heroDesArgVr = Saver.getHeroDesData(heroes[i]);
                 if (BaseInstance<DataMag>.Instance.CanSetAKey(heroDesArgVr))
                 {
                     LisId.Add(i);
-                    cas.Add(heroDesArgVr);
+                    chosen.Add(heroDesArgVr);
                     //存储判断羁绊条件
-                    BaseInstance<DataMag>.Instance.SetLIstIdArray(cas);
+                    BaseInstance<DataMag>.Instance.SetLIstIdArray(chosen);
                 }
             }
 
-            for (int i = 0; i < cas.Count; i++)
+            for (int i = 0; i < chosen.Count; i++)
             {
-                readyFightPlayerItems[i].Setdata(dae[LisId[i]]); 
+                readyFightPlayerItems[i].Setdata(heroes[LisId[i]]); 
             }
             PlayerAttackNum.text=BaseInstance<DataMag>.Instance.AttackNum.ToString();
 
