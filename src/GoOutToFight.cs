@@ -197,45 +197,45 @@ public class GoOutToFight : BaseUIForm
         List<ByInformation> byInformations = new List<ByInformation>();
         for (int i = 0; i < readyFightPlayerItems.Length; i++)
         {
-            List<heroInfo[]> aS = readyFightPlayerItems[i].GetheroDesArg_();
-            if (aS != null)
+            List<heroInfo[]> fetters = readyFightPlayerItems[i].GetheroDesArg_();
+            if (fetters != null)
             {
-                for (int j = 0; j < aS.Count; j++)
+                for (int j = 0; j < fetters.Count; j++)
                 {
                     ByInformation byInformation = new ByInformation();
                     List<heroDesArg> heroDesArg = new List<heroDesArg>();
                     //查看该羁绊是否是组合羁绊
-                    for (int g = 0; g < aS[j].Length; g++)
+                    for (int g = 0; g < fetters[j].Length; g++)
                     {
-                        bool isLns = false;
+                        bool inLineup = false;
                         for (int q = 0; q < readyFightPlayerItems.Length; q++)
                         {
-                            if (readyFightPlayerItems[q].Id()== aS[j][g].id)
+                            if (readyFightPlayerItems[q].Id()== fetters[j][g].id)
                             {
                                 heroDesArg.Add(readyFightPlayerItems[q].heroDesArgGet());
-                                isLns = true;
+                                inLineup = true;
                                 break;
                             }
                         }
-                        if (!isLns)
+                        if (!inLineup)
                         {
                             break;
                         }
                     }
                     //如果组合的英雄数量一样，就将组合信息加入
-                    if (heroDesArg.Count == aS[j].Length)
+                    if (heroDesArg.Count == fetters[j].Length)
                     {
                         //判断有没有重复的羁绊描述
-                        bool isLns = true;
+                        bool isNewFetter = true;
                         for (int a = 0; a < byInformations.Count; a++)
                         {
                             if (byInformations[a].Infoindex== readyFightPlayerItems[i].heroDesArgGet().fettersDes[j])
                             {
-                                isLns=false; 
+                                isNewFetter=false; 
                                 break;
                             }
                         }
-                        if (isLns)
+                        if (isNewFetter)
                         {
                             byInformation.heroArgs = heroDesArg;
                             //取出对于自己的羁绊
