@@ -197,7 +197,7 @@ public class GoOutToFight : BaseUIForm
         List<ByInformation> byInformations = new List<ByInformation>();
         for (int i = 0; i < readyFightPlayerItems.Length; i++)
         {
-            List<heroInfo[]> fetters = readyFightPlayerItems[i].GetheroDesArg_();
+            List<heroInfo[]> fetters = readyFightPlayerItems[i].GetFetters();
             if (fetters != null)
             {
                 for (int j = 0; j < fetters.Count; j++)

@@ -62,7 +62,7 @@ public class ReadyFightPlayerItem : MonoBehaviour
         TheStarIcon.SetActive(false);
         CaptainIcon.SetActive(false);
     }
-    public List<heroInfo[]> GetheroDesArg_()
+    public List<heroInfo[]> GetFetters()
     {
         if (heroDes == null)
         {
