@@ -13,7 +13,7 @@ public class ReadyFightPlayerItem : MonoBehaviour
 {
     private Image ImageIcon;
     private Text EnemyAttack;
-    private heroArg heroDesArg_;
+    private heroArg heroarg;
     private heroDesArg heroDes;
 
     public int AttackNum;
@@ -36,8 +36,8 @@ public class ReadyFightPlayerItem : MonoBehaviour
     }
     public void Setdata(heroArg heroDe)
     {
-        heroDesArg_ = heroDe;
-        heroDes = Saver.getHeroDesData(heroDesArg_);
+        heroarg = heroDe;
+        heroDes = Saver.getHeroDesData(heroarg);
         Init();
     }
     public heroDesArg heroDesArgGet()
@@ -46,19 +46,19 @@ public class ReadyFightPlayerItem : MonoBehaviour
     }
     public int Id()
     {
-        if(heroDesArg_ == null)
+        if(heroarg == null)
         {
             return 0;
         }
         else
         {
-            return heroDesArg_.id;
+            return heroarg.id;
         }
     } 
     public void ClearData()
     {
         heroDes = null;
-        heroDesArg_ = null;
+        heroarg = null;
         TheStarIcon.SetActive(false);
         CaptainIcon.SetActive(false);
     }
@@ -79,9 +79,9 @@ public class ReadyFightPlayerItem : MonoBehaviour
     }
     public async void Init()
     {
-        heroArg arg = heroDesArg_;
-        AsyncOperationHandle<Sprite> obj = await UIHelper.loadT<Sprite>(heroDesArg_.heroPic);
-        if (arg != heroDesArg_) return;
+        heroArg arg = heroarg;
+        AsyncOperationHandle<Sprite> obj = await UIHelper.loadT<Sprite>(heroarg.heroPic);
+        if (arg != heroarg) return;
 
         CaptainIcon.SetActive(heroDes.isOrder);
         TheStarIcon.SetActive(heroDes.isStar);
@@ -92,7 +92,7 @@ public class ReadyFightPlayerItem : MonoBehaviour
         AttackNum = 0;
         for (int i = 1; i < 6; i++)
         {
-            AttackNum += heroDesArg_.attributeDic[i];
+            AttackNum += heroarg.attributeDic[i];
         }
         EnemyAttack.text = "" + AttackNum;
     }
