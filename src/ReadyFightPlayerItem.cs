@@ -12,7 +12,7 @@ using UnityEngine.UI;
 public class ReadyFightPlayerItem : MonoBehaviour
 {
     private Image ImageIcon;
-    private Text EnemyAttack;
+    private Text AttackText;
     private heroArg heroarg;
     private heroDesArg heroDes;
 
@@ -25,7 +25,7 @@ public class ReadyFightPlayerItem : MonoBehaviour
     private void Awake()
     {
         ImageIcon = UnityHelper.GetTheChildNodeComponetScripts<Image>(gameObject, "Img4");
-        EnemyAttack = UnityHelper.GetTheChildNodeComponetScripts<Text>(gameObject, "Text1");
+        AttackText = UnityHelper.GetTheChildNodeComponetScripts<Text>(gameObject, "Text1");
         cornerText = UnityHelper.GetTheChildNodeComponetScripts<Image>(gameObject, "corner").GetComponentInChildren<Text>();
 
         CaptainIcon = UnityHelper.GetTheChildNodeComponetScripts<Image>(gameObject, "CaptainIcon").gameObject;
@@ -94,14 +94,14 @@ public class ReadyFightPlayerItem : MonoBehaviour
         {
             AttackNum += heroarg.attributeDic[i];
         }
-        EnemyAttack.text = "" + AttackNum;
+        AttackText.text = "" + AttackNum;
     }
 
 
     public void chushihua()
     {
         cornerText.text = "";
-        EnemyAttack.text = "0";
+        AttackText.text = "0";
         ImageIcon.enabled = false;
         AttackNum = 0;
     }
