@@ -64,9 +64,8 @@ public class HeroFetter : BaseMonoInstance<HeroFetter>
                 {
                     vec = new Vector2( Wight*2 + count * Wight, 0);
                     count += 4;
-                    GameObject gamege = Instantiate(GameObg_2, MyScrollContent.transform);
-                    gamege.transform.localPosition = vec;
-                    go = gamege;
+                    go = Instantiate(GameObg_2, MyScrollContent.transform);
+                    go.transform.localPosition = vec;
                 }
                 else if (heroDesArgs[i].heroArgs.Count == 5)
                 {
