@@ -105,8 +105,8 @@ public class HeroFetter : BaseMonoInstance<HeroFetter>
 
     public void ClearGam()
     {
-        int childangten = MyScrollContent.childCount;
-        for (int i = 0; i < childangten; i++)
+        int childCount = MyScrollContent.childCount;
+        for (int i = 0; i < childCount; i++)
         {
             DestroyImmediate(MyScrollContent.GetChild(0).gameObject);
         }
