@@ -149,9 +149,9 @@ public class PromotePanelMag : BaseUIForm
 
 
         IsNextPage = false;
-        int i = UserFileData.GetInstance().GetIntForKey("GameLevelNum", 0);
+        int gameLevelNum = UserFileData.GetInstance().GetIntForKey("GameLevelNum", 0);
         IsNextGame = UserFileData.GetInstance().GetBoolForKey("ISVictor_");
-        if (String.IsNullOrEmpty(UserFileData.GetInstance().GetStringForKey($"TeamIsCan_{i}")))
+        if (String.IsNullOrEmpty(UserFileData.GetInstance().GetStringForKey($"TeamIsCan_{gameLevelNum}")))
         {
             string chashDataKey = "";
             for (int j = 0; j < 8; j++)
@@ -159,18 +159,18 @@ public class PromotePanelMag : BaseUIForm
                 int indexj = UnityEngine.Random.Range(0, 2);
                 chashDataKey += $"{indexj}_";
             }
-            UserFileData.GetInstance().SetStringForKey($"TeamIsCan_{i}", chashDataKey);
+            UserFileData.GetInstance().SetStringForKey($"TeamIsCan_{gameLevelNum}", chashDataKey);
         }
-        tittle.text = BaseInstance<TheMainNumerical>.Instance.GetBroadcastContentConfg(i).LevelName;
-        int num = i % 4;
-        String[] dr = UserFileData.GetInstance().GetStringForKey($"TeamIsCan_{i}").Split('_');
+        tittle.text = BaseInstance<TheMainNumerical>.Instance.GetBroadcastContentConfg(gameLevelNum).LevelName;
+        int num = gameLevelNum % 4;
+        String[] dr = UserFileData.GetInstance().GetStringForKey($"TeamIsCan_{gameLevelNum}").Split('_');
 
         PageNum = UserFileData.GetInstance().GetIntForKey("NextGroup_", 0);
         if (String.IsNullOrEmpty(UserFileData.GetInstance().GetStringForKey($"Teamname_{PageNum}")))
         {
             List<int> heightsSort = new List<int>();
             string chashDataKey = "";
-            for (int i2 = 0; i2 < 15; i2++)
+            for (int i = 0; i < 15; i++)
             {
                 int indexj = UnityEngine.Random.Range(0, 20);
                 while (heightsSort.Contains(indexj))
@@ -195,7 +195,7 @@ public class PromotePanelMag : BaseUIForm
         }
 
         //判断是否是最后一个对手
-        if (i != 0 && num == 0 && PageNum * 4 != i)
+        if (gameLevelNum != 0 && num == 0 && PageNum * 4 != gameLevelNum)
         {
             num = 3;
         }
@@ -266,24 +266,24 @@ public class PromotePanelMag : BaseUIForm
             }
         }
 
-        if (i != 0)
+        if (gameLevelNum != 0)
         {
             if (IsNextGame)
             {
                 if (!BaseInstance<DataMag>.Instance.IsMainTo)
                 {
                     Messenger.Broadcast<string>("TipMessAgeEnd",
-                         BaseInstance<TheMainNumerical>.Instance.GetBroadcastContentConfg(i - 1).Victory);
+                         BaseInstance<TheMainNumerical>.Instance.GetBroadcastContentConfg(gameLevelNum - 1).Victory);
                 }
                 
                 StartText.text = "开始游戏";
-                if (i % 4 == 0)
+                if (gameLevelNum % 4 == 0)
                 {
                     TextsArray[3][0].text = TextsArray[2][0].text;
                     GetSprite("Atlas/PublicSprites/黄底条.png", ImgsArray[4][0]);
                     TextsArray[4][0].text = TextsArray[3][0].text;
 
-                    if (PageNum * 4 != i)
+                    if (PageNum * 4 != gameLevelNum)
                     {
 
                         StartText.text = "下个比赛";
@@ -332,11 +332,11 @@ public class PromotePanelMag : BaseUIForm
                 if (!BaseInstance<DataMag>.Instance.IsMainTo)
                 {
                     Messenger.Broadcast<string>("TipMessAgeEnd",
-                        BaseInstance<TheMainNumerical>.Instance.GetBroadcastContentConfg(i).File);
+                        BaseInstance<TheMainNumerical>.Instance.GetBroadcastContentConfg(gameLevelNum).File);
                 }
 
                 StartText.text = "再次挑战";
-                if (i % 4 == 0)
+                if (gameLevelNum % 4 == 0)
                 {
                     TextsArray[3][0].text = TextsArray[2][0].text;
                     GetSprite("Atlas/PublicSprites/蓝底条.png", ImgsArray[4][0]);
