@@ -48,8 +48,7 @@ public class PromotePanelMag : BaseUIForm
     /// </summary>
     private void GetObjectThis()
     {
-        RectTransform Truth = base.gameObject.GetTheChildNodeComponetScripts<RectTransform>("MainTask");
-        GameObject MaintTack = Truth.gameObject;
+        GameObject MaintTack = base.gameObject.GetTheChildNodeComponetScripts<RectTransform>("MainTask").gameObject;
         tittle = base.gameObject.GetTheChildNodeComponetScripts<Text>("Text1");
 
         //点比赛
