@@ -63,20 +63,20 @@ public class PromotePanelMag : BaseUIForm
         StartText = Button2.GetComponentInChildren<Text>();
 
         VictoryAnGam = base.gameObject.GetTheChildNodeComponetScripts<Animator>("VictoryAn");
-        Transform TerrarNum = base.transform.Find("Path/Content");
+        Transform pathContent = base.transform.Find("Path/Content");
 
         LinesArray = new List<GameObject[]>();
         ImgsArray = new List<Image[]>();
         TextsArray = new List<Text[]>();
-        for (int i = 2; i < TerrarNum.childCount; i++)
+        for (int i = 2; i < pathContent.childCount; i++)
         {
-            Transform Rect = TerrarNum.GetChild(i);
-            images = new Image[Rect.childCount];
-            gameObjects = new GameObject[Rect.childCount];
-            texts = new Text[Rect.childCount];
+            Transform round = pathContent.GetChild(i);
+            images = new Image[round.childCount];
+            gameObjects = new GameObject[round.childCount];
+            texts = new Text[round.childCount];
             for (int j = 0; j < texts.Length; j++)
             {
-                GameObject gameObject = Rect.GetChild(j).gameObject;
+                GameObject gameObject = round.GetChild(j).gameObject;
                 gameObjects[j] = gameObject.GetTheChildNodeComponetScripts<Image>("Path").gameObject;
                 texts[j] = gameObject.GetTheChildNodeComponetScripts<Text>("Text1");
                 images[j] = gameObject.GetTheChildNodeComponetScripts<Image>("Name");
