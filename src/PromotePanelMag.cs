@@ -114,16 +114,16 @@ public class PromotePanelMag : BaseUIForm
                 UserFileData.GetInstance().SetBoolForKey("ISVictor_", true);
                 UserFileData.GetInstance().SetIntForKey("GameLevelNum", PageNum * 4);
 
-                List<int> heightsSort = new List<int>();
+                List<int> pickedNames = new List<int>();
                 string chashDataKey = "";
                 for (int i = 0; i < 15; i++)
                 {
                     int indexj = UnityEngine.Random.Range(0, 20);
-                    while (heightsSort.Contains(indexj))
+                    while (pickedNames.Contains(indexj))
                     {
                         indexj = UnityEngine.Random.Range(0, 20);
                     }
-                    heightsSort.Add(indexj);
+                    pickedNames.Add(indexj);
 
                     chashDataKey += $"{indexj}_";
                 }
@@ -167,16 +167,16 @@ public class PromotePanelMag : BaseUIForm
         PageNum = UserFileData.GetInstance().GetIntForKey("NextGroup_", 0);
         if (String.IsNullOrEmpty(UserFileData.GetInstance().GetStringForKey($"Teamname_{PageNum}")))
         {
-            List<int> heightsSort = new List<int>();
+            List<int> pickedNames = new List<int>();
             string chashDataKey = "";
             for (int i = 0; i < 15; i++)
             {
                 int indexj = UnityEngine.Random.Range(0, 20);
-                while (heightsSort.Contains(indexj))
+                while (pickedNames.Contains(indexj))
                 {
                     indexj = UnityEngine.Random.Range(0, 20);
                 }
-                heightsSort.Add(indexj);
+                pickedNames.Add(indexj);
 
                 chashDataKey += $"{indexj}_";
             }
