@@ -162,7 +162,7 @@ public class PromotePanelMag : BaseUIForm
         }
         tittle.text = BaseInstance<TheMainNumerical>.Instance.GetBroadcastContentConfg(gameLevelNum).LevelName;
         int num = gameLevelNum % 4;
-        String[] dr = UserFileData.GetInstance().GetStringForKey($"TeamIsCan_{gameLevelNum}").Split('_');
+        String[] winnerSides = UserFileData.GetInstance().GetStringForKey($"TeamIsCan_{gameLevelNum}").Split('_');
 
         PageNum = UserFileData.GetInstance().GetIntForKey("NextGroup_", 0);
         if (String.IsNullOrEmpty(UserFileData.GetInstance().GetStringForKey($"Teamname_{PageNum}")))
@@ -210,7 +210,7 @@ public class PromotePanelMag : BaseUIForm
             for (int j1 = 2; j1 < LinesArray[j].Length; j1 += 2)
             {
                 GetSprite("Atlas/PublicSprites/黄底条.png", ImgsArray[j][0]);
-                int indexs0 = int.Parse(dr[j1 / 2 - 1]);
+                int indexs0 = int.Parse(winnerSides[j1 / 2 - 1]);
                 LinesArray[j][j1 + indexs0].SetActive(true);
                 if (indexs0 == 0)
                 {
@@ -220,12 +220,12 @@ public class PromotePanelMag : BaseUIForm
                 {
                     LinesArray[j][j1 + indexs0 - 1].SetActive(false);
                 }
-                TextsArray[j + 1][j1 / 2].text = TextsArray[j][j1 + int.Parse(dr[j1 / 2 - 1])].text;
+                TextsArray[j + 1][j1 / 2].text = TextsArray[j][j1 + int.Parse(winnerSides[j1 / 2 - 1])].text;
             }
 
             for (int j1 = 0; j1 < TextsArray[TextsArray.Count - j - 2].Length; j1++)
             {
-                int indexs0 = int.Parse(dr[dr.Length / 2 + j1]);
+                int indexs0 = int.Parse(winnerSides[winnerSides.Length / 2 + j1]);
                 LinesArray[TextsArray.Count - j - 1][j1 * 2 + indexs0].SetActive(true);
                 if (indexs0 == 0)
                 {
