@@ -39,11 +39,11 @@ public class ChaoShenMain : BaseUIForm
         GameObject CrowdGameObject = UnityHelper.GetTheChildNodeComponetScripts<RectTransform>(gameObject, "Crowd").gameObject;
         CrowdImg = CrowdGameObject.GetComponentsInChildren<Image>();
 
-        GameObject upGameobject = UnityHelper.GetTheChildNodeComponetScripts<RectTransform>(gameObject, "MiddlePanel").gameObject;
-        Btn_Shop = UnityHelper.GetTheChildNodeComponetScripts<RectTransform>(upGameobject, "Shop").GetComponentInChildren<Button>();
-        Btn_Sign = UnityHelper.GetTheChildNodeComponetScripts<RectTransform>(upGameobject, "Sign").GetComponentInChildren<Button>();
-        Btn_Rank = UnityHelper.GetTheChildNodeComponetScripts<RectTransform>(upGameobject, "Rank").GetComponentInChildren<Button>();
-        Btn_Task = UnityHelper.GetTheChildNodeComponetScripts<RectTransform>(upGameobject, "Task").GetComponentInChildren<Button>();
+        GameObject middleGameobject = UnityHelper.GetTheChildNodeComponetScripts<RectTransform>(gameObject, "MiddlePanel").gameObject;
+        Btn_Shop = UnityHelper.GetTheChildNodeComponetScripts<RectTransform>(middleGameobject, "Shop").GetComponentInChildren<Button>();
+        Btn_Sign = UnityHelper.GetTheChildNodeComponetScripts<RectTransform>(middleGameobject, "Sign").GetComponentInChildren<Button>();
+        Btn_Rank = UnityHelper.GetTheChildNodeComponetScripts<RectTransform>(middleGameobject, "Rank").GetComponentInChildren<Button>();
+        Btn_Task = UnityHelper.GetTheChildNodeComponetScripts<RectTransform>(middleGameobject, "Task").GetComponentInChildren<Button>();
 
         GameObject downGameobject = UnityHelper.GetTheChildNodeComponetScripts<RectTransform>(gameObject, "DownPanel").gameObject;
         Btn_Player = UnityHelper.GetTheChildNodeComponetScripts<RectTransform>(downGameobject, "Player").GetComponentInChildren<Button>();
