@@ -91,8 +91,8 @@ public class PlayerItemCandidade : ItemBase, IBeginDragHandler, IDragHandler, IE
         {
             return;
         }
-        Vector3 vengout = UIManager.GetInstance().UIcamera.ScreenToWorldPoint(Input.mousePosition);
-        Img4.transform.position = new Vector2(vengout.x, vengout.y);
+        Vector3 worldPoint = UIManager.GetInstance().UIcamera.ScreenToWorldPoint(Input.mousePosition);
+        Img4.transform.position = new Vector2(worldPoint.x, worldPoint.y);
     }
     public void OnEndDrag(PointerEventData eventData)
     {
