@@ -39,9 +39,9 @@ public class headObj : MonoBehaviour
         else
         {
             var otherDic = Game.Instance.CsvDataCached.GetCsvFileDatas<otherInfo>();
-            var randHeroPic = otherDic.First(other => other.Value.linkStr == "fetterHeroPic").Value.linkString;
-            var prefabPath = otherDic.First(other => other.Value.linkStr == "randHeroPicPath").Value.linkString;
-            picName = prefabPath + randHeroPic + ".png";
+            var fetterHeroPic = otherDic.First(other => other.Value.linkStr == "fetterHeroPic").Value.linkString;
+            var picPathPrefix = otherDic.First(other => other.Value.linkStr == "randHeroPicPath").Value.linkString;
+            picName = picPathPrefix + fetterHeroPic + ".png";
         }
         
         var img = await UIHelper.loadT<Sprite>(picName);
