@@ -16,9 +16,9 @@ public class FetterItem : ItemBase
     {
     }
 
-    public async void Init(heroInfo heroDesArg_)
+    public async void Init(heroInfo hero)
     {
-        var Obje = await UIHelper.loadT<Sprite>(heroDesArg_.uiheroPic);
+        var Obje = await UIHelper.loadT<Sprite>(hero.uiheroPic);
         Img4.sprite = Obje.Result;
     }
 }
