@@ -466,24 +466,24 @@ public class TheMainNumericalConfg
 }
 public class TrainingConfgMag : BaseInstance<TrainingConfgMag>
 {
-    private List<string[]> AITable;
+    private List<string[]> TrainingTable;
 
     private List<TrainingConfgData> trainingConfgDatas;
 
     public async void CachedCsvFile()
     {
-        AITable = await CsvLoader.LoadCsvFileList("OtherData/训练花费.csv");
+        TrainingTable = await CsvLoader.LoadCsvFileList("OtherData/训练花费.csv");
         trainingConfgDatas = new List<TrainingConfgData>();
-        for (int i = 1; i < AITable.Count; i++)
+        for (int i = 1; i < TrainingTable.Count; i++)
         {
             int theId = 0;
-            if (int.TryParse(AITable[i][0], out theId))
+            if (int.TryParse(TrainingTable[i][0], out theId))
             {
                 TrainingConfgData trainingConfgData = new TrainingConfgData();
                 trainingConfgData.TheNumberOf = theId;
-                trainingConfgData.TheTrainingData = GameTools.splitReduce(AITable[i][1]);
-                trainingConfgData.cost = GameTools.splitReduce(AITable[i][2]);
-                trainingConfgData.time = int.Parse(AITable[i][3]);
+                trainingConfgData.TheTrainingData = GameTools.splitReduce(TrainingTable[i][1]);
+                trainingConfgData.cost = GameTools.splitReduce(TrainingTable[i][2]);
+                trainingConfgData.time = int.Parse(TrainingTable[i][3]);
                 trainingConfgDatas.Add(trainingConfgData);
             }
         }
