@@ -159,7 +159,7 @@ public class CombatNumerical : BaseInstance<CombatNumerical>
 {
     private List<string[]> TheMainData;
 
-    private List<CombatNumericalData> theMainNumericalConfgs;
+    private List<CombatNumericalData> combatNumericalDatas;
     protected override void InitInstance()
     {
         base.InitInstance();
@@ -167,7 +167,7 @@ public class CombatNumerical : BaseInstance<CombatNumerical>
     public async void CachedCsvFile()
     {
         TheMainData = await CsvLoader.LoadCsvFileList("OtherData/战斗数值.csv");
-        theMainNumericalConfgs = new List<CombatNumericalData>();
+        combatNumericalDatas = new List<CombatNumericalData>();
         foreach (var item in TheMainData)
         {
             if (!string.IsNullOrEmpty(item[0]))
@@ -179,7 +179,7 @@ public class CombatNumerical : BaseInstance<CombatNumerical>
                 combatNumericalData.Consciousness = float.Parse(item[3]);
                 combatNumericalData.Development = float.Parse(item[4]);
                 combatNumericalData.Judge = float.Parse(item[5]);
-                theMainNumericalConfgs.Add(combatNumericalData);
+                combatNumericalDatas.Add(combatNumericalData);
             }
         }
     }
@@ -303,14 +303,14 @@ public class TeamName : BaseInstance<TeamName>
 {
     private List<string[]> TheMainData;
 
-    private List<TheTeamNameData> theMainNumericalConfgs;
+    private List<TheTeamNameData> teamNameDatas;
     public override void CleanUpData()
     {
     }
     public async void CachedCsvFile()
     {
         TheMainData = await CsvLoader.LoadCsvFileList("OtherData/战队名.csv");
-        theMainNumericalConfgs = new List<TheTeamNameData>();
+        teamNameDatas = new List<TheTeamNameData>();
         foreach (var item in TheMainData)
         {
             int ID;
@@ -319,14 +319,14 @@ public class TeamName : BaseInstance<TeamName>
                 TheTeamNameData TheTeamNameData = new TheTeamNameData();
                 TheTeamNameData.ID = ID;
                 TheTeamNameData.TheTextContent = item[1];
-                theMainNumericalConfgs.Add(TheTeamNameData);
+                teamNameDatas.Add(TheTeamNameData);
             }
         }
     }
 
     public string GetName(int index)
     {
-        return theMainNumericalConfgs[index].TheTextContent;
+        return teamNameDatas[index].TheTextContent;
     }
 }
 public class TheTeamNameData
@@ -339,7 +339,7 @@ public class TheLive : BaseInstance<TheLive>
 {
     private List<string[]> TheMainData;
 
-    private List<TheLiveData> theMainNumericalConfgs;
+    private List<TheLiveData> liveDatas;
 
     protected override void InitInstance()
     {
@@ -348,7 +348,7 @@ public class TheLive : BaseInstance<TheLive>
     public async void CachedCsvFile()
     {
         TheMainData = await CsvLoader.LoadCsvFileList("OtherData/队内实况.csv");
-        theMainNumericalConfgs = new List<TheLiveData>();
+        liveDatas = new List<TheLiveData>();
         foreach (var item in TheMainData)
         {
             int num;
@@ -359,14 +359,14 @@ public class TheLive : BaseInstance<TheLive>
                 theLiveData.TheTextContent = item[1];
                 theLiveData.TheTriggerCondition = item[2];
                 theLiveData.TriggeringRole = item[3];
-                theMainNumericalConfgs.Add(theLiveData);
+                liveDatas.Add(theLiveData);
             }
         }
     }
 
     public TheLiveData GetBroadcastContentConfg(int num)
     {
-        return theMainNumericalConfgs[num];
+        return liveDatas[num];
     }
 
     public override void CleanUpData()
