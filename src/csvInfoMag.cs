@@ -247,11 +247,11 @@ public class SkillInfoConfg : BaseInstance<SkillInfoConfg>
             int theId;
             if (int.TryParse(item[0], out theId))
             {
-                RoughLikeInfo theSkillInfo = new RoughLikeInfo();
-                theSkillInfo.ID = theId;
-                theSkillInfo.attribute1 = item[1];
-                theSkillInfo.attribute2 = item[2];
-                roughLikeInfos.Add(theSkillInfo);
+                RoughLikeInfo theRoughLikeInfo = new RoughLikeInfo();
+                theRoughLikeInfo.ID = theId;
+                theRoughLikeInfo.attribute1 = item[1];
+                theRoughLikeInfo.attribute2 = item[2];
+                roughLikeInfos.Add(theRoughLikeInfo);
             }
         }
     }
