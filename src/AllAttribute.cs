@@ -610,7 +610,7 @@ public class AllAttribute : MonoBehaviour
         {
             if (obj.thisCamp == thisCamp)//英雄碰撞防御塔
             {
-                if ((int)obj.screeps == 0)
+                if (obj.screeps == IsCreeps.Tower)
                 {
                     whetherUnderTowerProtection = WhetherUnderTowerProtection.IsTrue;
                 }
@@ -632,7 +632,7 @@ public class AllAttribute : MonoBehaviour
                 IsHaveEnemySoldiers = OutOfTheTowerAtTheFront.isOutTower;
             }
         }
-        if ((int)obj.screeps == 0)
+        if (obj.screeps == IsCreeps.Tower)
         {
             TheCurrentTower = obj;
 
@@ -676,7 +676,7 @@ public class AllAttribute : MonoBehaviour
         {
             if (obj.thisCamp == thisCamp)//英雄碰撞防御塔
             {
-                if ((int)obj.screeps == 0)
+                if (obj.screeps == IsCreeps.Tower)
                 {
                     whetherUnderTowerProtection = WhetherUnderTowerProtection.IsNot;
                 }
@@ -708,7 +708,7 @@ public class AllAttribute : MonoBehaviour
                 IsHaveEnemySoldiers = OutOfTheTowerAtTheFront.isNotOutTower;
             }
         }
-        if ((int)obj.screeps == 0)
+        if (obj.screeps == IsCreeps.Tower)
         {
             if (obj==TheCurrentTower)
             {
