@@ -34,8 +34,7 @@ public class Creeps_Mag : AllAttribute
     {
         xuetiao.SetActive(false);
         this.heroInformation = new HeroInformation();
-        Professional professionalHu = professional_;
-        switch (professionalHu)
+        switch (professional_)
         {
             case Professional.Creeps:
                 this.BloodNumAlready = this.BloodNum = BaseInstance<AiTableConfg>.Instance.DataByIndex(23);
