@@ -43,8 +43,7 @@ public class Enemy_Mag : AllAttribute
         {
             PlayerName += "<color=#ec4f4f>红方</color>";
         }
-        Professional professionalHu = professional_;
-        switch (professionalHu)
+        switch (professional_)
         {
             case Professional.OnTheRoad:
                 PlayerName += "上路";
