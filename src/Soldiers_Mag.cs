@@ -31,8 +31,8 @@ public class Soldiers_Mag : AllAttribute
 			AddIndxOfRoute = -1;
 			indexOfRoute = 1;
 		}
-		BloodNumAlready = BloodNum = (LargeValue)BaseInstance<AiTableConfg>.Instance.DataByIndex(18);
-		AttackNum = (LargeValue)BaseInstance<AiTableConfg>.Instance.DataByIndex(21);
+		BloodNumAlready = BloodNum = BaseInstance<AiTableConfg>.Instance.DataByIndex(18);
+		AttackNum = BaseInstance<AiTableConfg>.Instance.DataByIndex(21);
 		Economic = BaseInstance<AiTableConfg>.Instance.DataByIndex(19);
 		AttackInterval = BaseInstance<AiTableConfg>.Instance.DataByIndex(25);
 		SetStatus(Status.Spawn);
