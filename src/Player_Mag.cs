@@ -68,10 +68,10 @@ public class Player_Mag : AllAttribute
 		}
 
 		TheCoefficientOf = xishu;
-		BloodNum = BloodNumAlready = (LargeValue)BaseInstance<AiTableConfg>.Instance.DataByIndex(3) * TheCoefficientOf;
+		BloodNum = BloodNumAlready = BaseInstance<AiTableConfg>.Instance.DataByIndex(3) * TheCoefficientOf;
 		Economic = BaseInstance<AiTableConfg>.Instance.DataByIndex(4);
 		speed = BaseInstance<AiTableConfg>.Instance.DataByIndex(5);
-		AttackNum = (LargeValue)BaseInstance<AiTableConfg>.Instance.DataByIndex(2) * TheCoefficientOf;
+		AttackNum = BaseInstance<AiTableConfg>.Instance.DataByIndex(2) * TheCoefficientOf;
 		LevelThis = BaseInstance<AiTableConfg>.Instance.DataByIndex(0);
 		AttackInterval = BaseInstance<AiTableConfg>.Instance.DataByIndex(24);
 		Debug.Log("蓝方攻击力" + AttackNum.Value);
