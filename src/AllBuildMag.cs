@@ -842,10 +842,10 @@ public class AllBuildMag : BaseMonoInstance<AllBuildMag>
         }
         return allAttribut;
     }
-    public  /// <summary>
+    /// <summary>
     /// 获得路线生存的建筑
     /// </summary>
-    AllAttribute GetOnTheLineTower(camp campThis, Professional professional_)
+    public AllAttribute GetOnTheLineTower(camp campThis, Professional professional_)
     {
         List<AllAttribute> allAttributes = new List<AllAttribute>();
         switch (campThis)
