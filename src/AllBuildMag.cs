@@ -252,7 +252,7 @@ public class AllBuildMag : BaseMonoInstance<AllBuildMag>
         }
         foreach (AllAttribute iAll in Dragons)
         {
-            ((Creeps_Mag)iAll).BloodNum = 0;
+            iAll.BloodNum = 0;
             iAll.gameObject.SetActive(false);
         }
         ISGameStart = true;
