@@ -85,16 +85,16 @@ public class GameMapInit : MonoBehaviour
         foreach (Transform child in goParent)
         {
             ToSpeedUpChild(child);
-            AllAttribute PublicAttribute = child.GetComponent<AllAttribute>();
-            if (PublicAttribute)
+            AllAttribute allAttribute = child.GetComponent<AllAttribute>();
+            if (allAttribute)
             {
                 if (BaseInstance<ActionPlan>.Instance.ToSpeedUp)
                 {
-                    PublicAttribute.ToSpeedUp();
+                    allAttribute.ToSpeedUp();
                 }
                 else
                 {
-                    PublicAttribute.SlowDown();
+                    allAttribute.SlowDown();
                 }
             }
         }
