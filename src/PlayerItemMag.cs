@@ -33,10 +33,10 @@ public class PlayerItemMag : MonoBehaviour
         LevelText1.text = "Lv:"+heroInformation.LevelNum;
         //行为树英雄的战绩变化
         string souce = "ChangeSouce_" + (heroInformation.campThis == camp.blueCamp ? Camp.Blue : Camp.Red) + "_" + heroInformation.professional;
-        Messenger.RemoveListener<BehaviorTree>(souce, hs);
-        Messenger.RemoveListener<BehaviorTree>(souce, hu);
-        Messenger.AddListener<BehaviorTree>(souce, hs);
-        Messenger.AddListener<BehaviorTree>(souce, hu);
+        Messenger.RemoveListener<BehaviorTree>(souce, ShowScore);
+        Messenger.RemoveListener<BehaviorTree>(souce, ShowLevel);
+        Messenger.AddListener<BehaviorTree>(souce, ShowScore);
+        Messenger.AddListener<BehaviorTree>(souce, ShowLevel);
     }
 
     public void SetHeroIcon(HeroInformation heroInformation)
@@ -91,11 +91,11 @@ public class PlayerItemMag : MonoBehaviour
             getCom();
         }
     }
-    private void hs(BehaviorTree behaviorTree)
+    private void ShowScore(BehaviorTree behaviorTree)
     {
         ScoreText1.text = (int)behaviorTree.GetVariable("KillNum").GetValue() + "/" + (int)behaviorTree.GetVariable("DeathNum").GetValue() + "/" + (int)behaviorTree.GetVariable("AssistsTheNum").GetValue();
     }
-    private void hu(BehaviorTree behaviorTree)
+    private void ShowLevel(BehaviorTree behaviorTree)
     {
         LevelText1.text = "Lv:" + (int)behaviorTree.GetVariable("ThisLevel").GetValue();
     }
