@@ -18,7 +18,7 @@ public class GamePlayerItemMag : MonoBehaviour
         Triangle1 = UnityHelper.GetTheChildNodeComponetScripts<Image>(gameObject, "Triangle1").gameObject;
         Icon = UnityHelper.GetTheChildNodeComponetScripts<Image>(gameObject, "Img2");
     }
-    public bool IsBool
+    public bool IsTalking
     {
         get
         {

@@ -53,11 +53,11 @@ public class LiveMag : MonoBehaviour
         {
             if(i==index)
             {
-                gamePlayerItemMags[i].IsBool = true;
+                gamePlayerItemMags[i].IsTalking = true;
             }
             else
             {
-                gamePlayerItemMags[i].IsBool = false;
+                gamePlayerItemMags[i].IsTalking = false;
             }
          
         }
