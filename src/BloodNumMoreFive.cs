@@ -8,15 +8,15 @@ public class BloodNumMoreFive : Conditional
     public SharedCamp sharedCamp;
     public SharedProfessional sharedProfessional;
     public SharedTransform sharedTransform;
-    private Transform OtherTrans;
+    private Transform frontTower;
 
     public override TaskStatus OnUpdate()
     {
-        OtherTrans = BaseMonoInstance<AllBuildDataMag>.Instance.GetMyTeamFrontTower(sharedCamp.Value,sharedProfessional.Value);
-        SharedInt _SharedInt = OtherTrans.GetComponent<BehaviorTree>().GetVariable("BloodNum") as SharedInt;
+        frontTower = BaseMonoInstance<AllBuildDataMag>.Instance.GetMyTeamFrontTower(sharedCamp.Value,sharedProfessional.Value);
+        SharedInt _SharedInt = frontTower.GetComponent<BehaviorTree>().GetVariable("BloodNum") as SharedInt;
         if (_SharedInt.Value >= 50)
         {
-            sharedTransform.Value = OtherTrans;
+            sharedTransform.Value = frontTower;
             return TaskStatus.Success;
         }
         else
