@@ -7,15 +7,15 @@ public class GetMinBloodenemy : Conditional
 {
     public SharedCamp sharedCamp;
     public SharedTransform sharedTransform;
-    private SharedTransform sharedTransformOne;
+    private SharedTransform weakestEnemy;
     public override TaskStatus OnUpdate()
     {
        
-        sharedTransformOne = BaseMonoInstance<AllBuildDataMag>.Instance.GetOtherTeamMiBlood(sharedCamp.Value);
-        SharedBool sharedBool = sharedTransformOne.Value.GetComponent<BehaviorTree>().GetVariable("OutOfTheTowerAtTheFront") as SharedBool;
+        weakestEnemy = BaseMonoInstance<AllBuildDataMag>.Instance.GetOtherTeamMiBlood(sharedCamp.Value);
+        SharedBool sharedBool = weakestEnemy.Value.GetComponent<BehaviorTree>().GetVariable("OutOfTheTowerAtTheFront") as SharedBool;
         if (sharedBool.Value)
         {
-            sharedTransform.Value = sharedTransformOne.Value;
+            sharedTransform.Value = weakestEnemy.Value;
             return TaskStatus.Success;
         }
         return TaskStatus.Failure;
