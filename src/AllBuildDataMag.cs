@@ -45,10 +45,10 @@ public  class AllBuildDataMag : BaseMonoInstance<AllBuildDataMag>
     }
 
 
-    public void DIctioary(Dictionary<string, ObjectInformation> A, Dictionary<string, ObjectInformation> B)
+    public void DIctioary(Dictionary<string, ObjectInformation> blue, Dictionary<string, ObjectInformation> red)
     {
-        keyValuePairs = A;
-        keyValuePairsRed = B;
+        keyValuePairs = blue;
+        keyValuePairsRed = red;
     }
     /// <summary>
     /// 蓝防守点
