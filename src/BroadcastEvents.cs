@@ -35,26 +35,26 @@ public class BroadcastEvents : BaseInstance<BroadcastEvents>
 
     public string TimeStrGet()
     {
-        string strnp = null;
+        string timeText = null;
         float tatolgameTime = BaseMonoInstance<AllBuildMag>.Instance.TimeNum;
         if ((tatolgameTime / 60) < 10)
         {
-            strnp += "0" + (int)(tatolgameTime / 60);
+            timeText += "0" + (int)(tatolgameTime / 60);
         }
         else
         {
-            strnp += (int)(tatolgameTime / 60);
+            timeText += (int)(tatolgameTime / 60);
         }
 
         if ((tatolgameTime % 60) < 10)
         {
-            strnp += ":0" + (int)(tatolgameTime % 60);
+            timeText += ":0" + (int)(tatolgameTime % 60);
         }
         else
         {
-            strnp += ":" + (int)(tatolgameTime % 60);
+            timeText += ":" + (int)(tatolgameTime % 60);
         }
-        return strnp;
+        return timeText;
 
     }
 }
