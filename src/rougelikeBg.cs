@@ -116,24 +116,24 @@ public class rougelikeBg : MonoBehaviour
 
         NextTittle.text ="经济达到"+ NextValueGEt+"开启下次战术调整";
 
-        AsyncOperationHandle<Sprite> tttt = await UI.UIHelper.loadT<Sprite>(skillInfos[0].pic + ".png");
-        IconOne.sprite = tttt.Result;
+        AsyncOperationHandle<Sprite> iconOneHandle = await UI.UIHelper.loadT<Sprite>(skillInfos[0].pic + ".png");
+        IconOne.sprite = iconOneHandle.Result;
         DesOne.text = skillInfos[0].des1;
         TittleOne.text = skillInfos[0].name;
         LevelOne.text = "LV " + AllBuildMag.Instance.GetLevelOfSkill(skillInfos[0], false);
         BuffOne.text = skillInfos[0].des2;
 
         
-        AsyncOperationHandle<Sprite> ttttt = await UI.UIHelper.loadT<Sprite>(skillInfos[1].pic + ".png");
-        IconTwo.sprite = ttttt.Result;
+        AsyncOperationHandle<Sprite> iconTwoHandle = await UI.UIHelper.loadT<Sprite>(skillInfos[1].pic + ".png");
+        IconTwo.sprite = iconTwoHandle.Result;
         DesTwo.text = skillInfos[1].des1;
         TittleTwo.text = skillInfos[1].name;
         LevelTwo.text = "LV " + AllBuildMag.Instance.GetLevelOfSkill(skillInfos[1], false);
         BuffTwo.text = skillInfos[1].des2;
 
 
-        AsyncOperationHandle<Sprite> tttttt = await UI.UIHelper.loadT<Sprite>(skillInfos[2].pic+".png");
-        IconThree.sprite = tttttt.Result;
+        AsyncOperationHandle<Sprite> iconThreeHandle = await UI.UIHelper.loadT<Sprite>(skillInfos[2].pic+".png");
+        IconThree.sprite = iconThreeHandle.Result;
         DesThree.text = skillInfos[2].des1;
         TittleThree.text = skillInfos[2].name;
         LevelThree.text = "LV " + AllBuildMag.Instance.GetLevelOfSkill(skillInfos[2], false);
