@@ -95,9 +95,9 @@ public class FightPanel : BaseUIForm
     rougelikeBgMag = UnityHelper.GetTheChildNodeComponetScripts<rougelikeBg>(gameObject, "rougelikeBg");  //招式脚本
 
     //招式节点--开局运行一次
-    Dictionary<int, otherInfo> iin = Singleton<Game>.Instance.CsvDataCached.GetCsvFileDatas<otherInfo>();
-    TacticalStandard = iin.First(other => other.Value.linkStr == "SkillTimes").Value.linkString.Split('_');
-    EconomyGap = float.Parse(iin.First(other => other.Value.linkStr == "EconomyGap").Value.linkString);
+    Dictionary<int, otherInfo> otherInfos = Singleton<Game>.Instance.CsvDataCached.GetCsvFileDatas<otherInfo>();
+    TacticalStandard = otherInfos.First(other => other.Value.linkStr == "SkillTimes").Value.linkString.Split('_');
+    EconomyGap = float.Parse(otherInfos.First(other => other.Value.linkStr == "EconomyGap").Value.linkString);
 
     WinBtn.onClick.AddListener(() =>
     {
