@@ -508,43 +508,43 @@ public class FightPanel : BaseUIForm
   /// </summary>
   public void ChangeValueSlider()
   {
-    float a = BaseMonoInstance<AllBuildMag>.Instance.OddsValue + ChangeValue;
-    a = a < 1 ? 1 : a;
-    a = a > 99 ? 99 : a;
+    float winRate = BaseMonoInstance<AllBuildMag>.Instance.OddsValue + ChangeValue;
+    winRate = winRate < 1 ? 1 : winRate;
+    winRate = winRate > 99 ? 99 : winRate;
     //伪装
-    EconomyGapSlider.fillAmount = 1 - Mathf.Ceil(a / 5) * 5 / 100f;
-    EconomyGapTittle.text = $"当前胜率{a}%";
-    if (a < 15)
+    EconomyGapSlider.fillAmount = 1 - Mathf.Ceil(winRate / 5) * 5 / 100f;
+    EconomyGapTittle.text = $"当前胜率{winRate}%";
+    if (winRate < 15)
     {
       EconomyGapConclusion.text = "我方大逆风";
       skeletonGraphicOne.gameObject.SetActive(false);
       skeletonGraphicTwo.gameObject.SetActive(false);
     }
-    else if (a < 30)
+    else if (winRate < 30)
     {
       EconomyGapConclusion.text = "我方逆风";
       skeletonGraphicOne.gameObject.SetActive(false);
       skeletonGraphicTwo.gameObject.SetActive(false);
     }
-    else if (a < 45)
+    else if (winRate < 45)
     {
       skeletonGraphicOne.gameObject.SetActive(false);
       skeletonGraphicTwo.gameObject.SetActive(false);
       EconomyGapConclusion.text = "我方劣势";
     }
-    else if (a < 60)
+    else if (winRate < 60)
     {
       skeletonGraphicOne.gameObject.SetActive(false);
       skeletonGraphicTwo.gameObject.SetActive(false);
       EconomyGapConclusion.text = "我方均势";
     }
-    else if (a < 75)
+    else if (winRate < 75)
     {
       skeletonGraphicOne.gameObject.SetActive(false);
       skeletonGraphicTwo.gameObject.SetActive(false);
       EconomyGapConclusion.text = "我方优势";
     }
-    else if (a < 90 )
+    else if (winRate < 90 )
     {
       skeletonGraphicOne.gameObject.SetActive(true);
       skeletonGraphicTwo.gameObject.SetActive(false);
