@@ -120,17 +120,17 @@ public class ActionPlan : BaseInstance<ActionPlan>
     /// <param name="allAttribute"></param>
     public void WildConservative(AllAttribute allAttribute)
     {
-        AllAttribute allAttribute2 = AllBuildMag.Instance.GetAwild(allAttribute);
-        if (!allAttribute2)
-            allAttribute2 = AllBuildMag.Instance.GetDragon(allAttribute);
-        if (allAttribute2)
+        AllAttribute wildTarget = AllBuildMag.Instance.GetAwild(allAttribute);
+        if (!wildTarget)
+            wildTarget = AllBuildMag.Instance.GetDragon(allAttribute);
+        if (wildTarget)
         {
-            allAttribute.DisplacementOfTheTarget = allAttribute2;
+            allAttribute.DisplacementOfTheTarget = wildTarget;
             allAttribute.SetStatus(Status.Walk);
             return;
         }
-        AllAttribute allAttribute1 = GetOutTowerHero(allAttribute);
-        if (allAttribute1 == null)
+        AllAttribute outTowerHero = GetOutTowerHero(allAttribute);
+        if (outTowerHero == null)
         {
             int structType = Random.Range(0, 3);
             if (structType == 0)
@@ -148,7 +148,7 @@ public class ActionPlan : BaseInstance<ActionPlan>
             allAttribute.SetStatus(Status.Walk);
             return;
         }
-        allAttribute.DisplacementOfTheTarget = allAttribute1;
+        allAttribute.DisplacementOfTheTarget = outTowerHero;
         allAttribute.SetStatus(Status.Walk);
     }
 
@@ -247,16 +247,16 @@ public class ActionPlan : BaseInstance<ActionPlan>
 
         if (!IsOk)
         {
-            AllAttribute allAttribute2;
-            IsHavePawnLine(allAttribute, out allAttribute2, false);
-            if (allAttribute2)
+            AllAttribute enemyAttribute;
+            IsHavePawnLine(allAttribute, out enemyAttribute, false);
+            if (enemyAttribute)
             {
-                allAttribute.DisplacementOfTheTarget = allAttribute2;
+                allAttribute.DisplacementOfTheTarget = enemyAttribute;
                 allAttribute.SetStatus(Status.Walk);
                 return;
             }
-            allAttribute2 = AllBuildMag.Instance.GetOnTheLineTower(allAttribute.thisCamp, allAttribute.professional_);
-            if (!GetTowerHaveByAttack(allAttribute2))
+            enemyAttribute = AllBuildMag.Instance.GetOnTheLineTower(allAttribute.thisCamp, allAttribute.professional_);
+            if (!GetTowerHaveByAttack(enemyAttribute))
             {
                 if (allAttribute.DisplacementOfTheTarget != AllBuildMag.Instance.GetForgetTower(allAttribute.thisCamp, allAttribute.professional_))
                 {
@@ -274,7 +274,7 @@ public class ActionPlan : BaseInstance<ActionPlan>
             }
             else
             {
-                allAttribute.DisplacementOfTheTarget = allAttribute2;
+                allAttribute.DisplacementOfTheTarget = enemyAttribute;
                 allAttribute.SetStatus(Status.Walk);
             }
         }
@@ -286,9 +286,9 @@ public class ActionPlan : BaseInstance<ActionPlan>
     /// <param name="allAttribute"></param>
     public void MidEquilibriumSolution(AllAttribute allAttribute)
     {
-        AllAttribute JudgeBloodNumAMinimumOf = this.JudgeBloodNumAMinimumOf(allAttribute);
+        AllAttribute weakestBuild = this.JudgeBloodNumAMinimumOf(allAttribute);
         camp thisCamp = camp.blueCamp;
-        switch (JudgeBloodNumAMinimumOf.thisCamp )
+        switch (weakestBuild.thisCamp )
         {
             case camp.blueCamp:
                 thisCamp = camp.redCamp;
@@ -297,15 +297,15 @@ public class ActionPlan : BaseInstance<ActionPlan>
                 thisCamp = camp.blueCamp;
                 break;
         }
-        AllAttribute allAttribute2;
-        GameObjectPool.Instance.TheSpecifiedIsHavePawnLine(thisCamp, JudgeBloodNumAMinimumOf.professional_, out allAttribute2);
-        if (allAttribute2)
+        AllAttribute attackTarget;
+        GameObjectPool.Instance.TheSpecifiedIsHavePawnLine(thisCamp, weakestBuild.professional_, out attackTarget);
+        if (attackTarget)
         {
-            allAttribute.DisplacementOfTheTarget = allAttribute2;
+            allAttribute.DisplacementOfTheTarget = attackTarget;
             allAttribute.SetStatus(Status.Walk);
             return;
         }
-        allAttribute.DisplacementOfTheTarget = JudgeBloodNumAMinimumOf;
+        allAttribute.DisplacementOfTheTarget = weakestBuild;
         allAttribute.SetStatus(Status.Walk);
     }
 
@@ -315,19 +315,19 @@ public class ActionPlan : BaseInstance<ActionPlan>
     /// <param name="allAttribute"></param>
     public void WildEquilibriumSolution(AllAttribute allAttribute)
     {
-        AllAttribute allAttribute2 = AllBuildMag.Instance.GetAwild(allAttribute);
-        if (!allAttribute2)
-            allAttribute2 = AllBuildMag.Instance.GetDragon(allAttribute);
-        if (allAttribute2)
+        AllAttribute wildTarget = AllBuildMag.Instance.GetAwild(allAttribute);
+        if (!wildTarget)
+            wildTarget = AllBuildMag.Instance.GetDragon(allAttribute);
+        if (wildTarget)
         {
-            allAttribute.DisplacementOfTheTarget = allAttribute2;
+            allAttribute.DisplacementOfTheTarget = wildTarget;
             allAttribute.SetStatus(Status.Walk);
             return;
         }
-        AllAttribute allAttribute1 = GetTheEnemysWeakest(allAttribute);
-        if (allAttribute1.whetherUnderTowerProtection == WhetherUnderTowerProtection.IsNot)
+        AllAttribute weakestEnemy = GetTheEnemysWeakest(allAttribute);
+        if (weakestEnemy.whetherUnderTowerProtection == WhetherUnderTowerProtection.IsNot)
         {
-            allAttribute.DisplacementOfTheTarget = allAttribute1;
+            allAttribute.DisplacementOfTheTarget = weakestEnemy;
             allAttribute.SetStatus(Status.Walk);
             return;
         }
@@ -342,8 +342,8 @@ public class ActionPlan : BaseInstance<ActionPlan>
     bool EquilibriumSolutionAttackHero(AllAttribute allAttribute, WildSupport wildSupport)
     {
         bool isOK = false;
-        AllAttribute allAttribute1 = AllBuildMag.Instance.GetCorrespondingToTheHero(allAttribute);
-        switch (allAttribute1.whetherUnderTowerProtection)
+        AllAttribute laneOpponent = AllBuildMag.Instance.GetCorrespondingToTheHero(allAttribute);
+        switch (laneOpponent.whetherUnderTowerProtection)
         {
             case WhetherUnderTowerProtection.IsTrue:
                 isOK = false;
@@ -352,7 +352,7 @@ public class ActionPlan : BaseInstance<ActionPlan>
                 isOK = true;
                 if (IsBloodNumThanten(allAttribute))
                 {
-                    allAttribute.DisplacementOfTheTarget = allAttribute1;
+                    allAttribute.DisplacementOfTheTarget = laneOpponent;
                     allAttribute.SetStatus(Status.Walk);
                 }
                 else
@@ -371,7 +371,7 @@ public class ActionPlan : BaseInstance<ActionPlan>
     /// </summary>
     public void RadicalSolution(AllAttribute allAttribute)
     {
-        AllAttribute allAttribute2 = AllBuildMag.Instance.GetOnTheLineTower(allAttribute.thisCamp, allAttribute.professional_);
+        AllAttribute onTheLineTower = AllBuildMag.Instance.GetOnTheLineTower(allAttribute.thisCamp, allAttribute.professional_);
         AllAttribute outTowerHero = GetOutTowerHero(allAttribute);
         if (outTowerHero)
         {
@@ -407,19 +407,19 @@ public class ActionPlan : BaseInstance<ActionPlan>
     /// <param name="allAttribute"></param>
     public void WildRadicalSolution(AllAttribute allAttribute)
     {
-        AllAttribute allAttribute2 = AllBuildMag.Instance.GetAwild(allAttribute);
-        if (!allAttribute2)
-            allAttribute2 = AllBuildMag.Instance.GetDragon(allAttribute);
-        if (allAttribute2)
+        AllAttribute wildTarget = AllBuildMag.Instance.GetAwild(allAttribute);
+        if (!wildTarget)
+            wildTarget = AllBuildMag.Instance.GetDragon(allAttribute);
+        if (wildTarget)
         {
-            allAttribute.DisplacementOfTheTarget = allAttribute2;
+            allAttribute.DisplacementOfTheTarget = wildTarget;
             allAttribute.SetStatus(Status.Walk);
             return;
         }
-        AllAttribute allAttribute1 = GetTheEnemysWeakest(allAttribute);
-        if (allAttribute1.whetherUnderTowerProtection == WhetherUnderTowerProtection.IsNot)
+        AllAttribute weakestEnemy = GetTheEnemysWeakest(allAttribute);
+        if (weakestEnemy.whetherUnderTowerProtection == WhetherUnderTowerProtection.IsNot)
         {
-            allAttribute.DisplacementOfTheTarget = allAttribute1;
+            allAttribute.DisplacementOfTheTarget = weakestEnemy;
             allAttribute.SetStatus(Status.Walk);
             return;
         }
@@ -431,19 +431,19 @@ public class ActionPlan : BaseInstance<ActionPlan>
     /// </summary>
     public void WildPushTheTowerPlan(AllAttribute allAttribute)
     {
-        AllAttribute allAttribute2 = AllBuildMag.Instance.GetAwild(allAttribute);
-        if (!allAttribute2)
-            allAttribute2 = AllBuildMag.Instance.GetDragon(allAttribute);
-        if (allAttribute2)
+        AllAttribute wildTarget = AllBuildMag.Instance.GetAwild(allAttribute);
+        if (!wildTarget)
+            wildTarget = AllBuildMag.Instance.GetDragon(allAttribute);
+        if (wildTarget)
         {
-            allAttribute.DisplacementOfTheTarget = allAttribute2;
+            allAttribute.DisplacementOfTheTarget = wildTarget;
             allAttribute.SetStatus(Status.Walk);
             return;
         }
-        AllAttribute allAttribute1 = GetTheEnemysWeakest(allAttribute);
-        if (allAttribute1.whetherUnderTowerProtection == WhetherUnderTowerProtection.IsNot)
+        AllAttribute weakestEnemy = GetTheEnemysWeakest(allAttribute);
+        if (weakestEnemy.whetherUnderTowerProtection == WhetherUnderTowerProtection.IsNot)
         {
-            allAttribute.DisplacementOfTheTarget = allAttribute1;
+            allAttribute.DisplacementOfTheTarget = weakestEnemy;
             allAttribute.SetStatus(Status.Walk);
             return;
         }
@@ -455,11 +455,11 @@ public class ActionPlan : BaseInstance<ActionPlan>
     /// </summary>
     public void PushTheTowerPlan(AllAttribute allAttribute)
     {
-        AllAttribute allAttribute1;
-        IsHavePawnLine(allAttribute, out allAttribute1);
-        if (allAttribute1)
+        AllAttribute attackTarget;
+        IsHavePawnLine(allAttribute, out attackTarget);
+        if (attackTarget)
         {
-            allAttribute.DisplacementOfTheTarget = allAttribute1;
+            allAttribute.DisplacementOfTheTarget = attackTarget;
             allAttribute.SetStatus(Status.Walk);
             return;
         }
