@@ -632,18 +632,18 @@ public class ActionPlan : BaseInstance<ActionPlan>
     /// 血量是否太低
     /// </summary>
     /// <param name="allAttribute"></param>
-    /// <param name="allAttribute1"></param>
+    /// <param name="attacker"></param>
     /// <returns></returns>
-    public bool IsVolumeIsTooLow(AllAttribute allAttribute, AllAttribute allAttribute1)
+    public bool IsVolumeIsTooLow(AllAttribute allAttribute, AllAttribute attacker)
     {
-        double num = (double)(allAttribute.BloodNum / allAttribute.BloodNumAlready);
-        double num1 = (double)(allAttribute1.BloodNum / allAttribute1.BloodNumAlready);
+        double bloodRatio = (double)(allAttribute.BloodNum / allAttribute.BloodNumAlready);
+        double attackerBloodRatio = (double)(attacker.BloodNum / attacker.BloodNumAlready);
         bool isOK = false;
-        if (num <= 0.1)
+        if (bloodRatio <= 0.1)
         {
-            if (allAttribute1.screeps == IsCreeps.hero)
+            if (attacker.screeps == IsCreeps.hero)
             {
-                if (num1 >= 0.1)
+                if (attackerBloodRatio >= 0.1)
                 {
                     allAttribute.DisplacementOfTheTarget = allAttributeClose(allAttribute);
                     allAttribute.IsRunning = true;
