@@ -208,10 +208,10 @@ public class FightPanel : BaseUIForm
     });
 
     //大事件
-    Messenger.AddListener<string>("BigEvent", (string strr) =>
+    Messenger.AddListener<string>("BigEvent", (string eventText) =>
     {
       BigEvent.gameObject.SetActive(true);
-      BigEventText.text = strr;
+      BigEventText.text = eventText;
       BigEvent.Play("FeatureAn");
       DOTween.Sequence().InsertCallback(2f, () =>
       {
